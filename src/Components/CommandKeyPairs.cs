@@ -1,0 +1,5 @@
+using DevExpress.Diagram.Core;
+using DevExpress.XtraDiagram.Commands;
+
+namespace SvgIconBuilder.Components {
+}

@@ -1,0 +1,11 @@
+namespace SvgIconBuilder.Utils {
+    /// <summary>
+    /// When existing content is flushed relative to the new content.
+    /// </summary>
+    public enum FlushMode {
+        None,
+        Before,
+        Append,
+        Replace
+    }
+}
