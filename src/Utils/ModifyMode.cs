@@ -3,7 +3,7 @@ namespace SvgIconBuilder.Utils {
     /// Whether new content replaces existing content or is appended to it.
     /// </summary>
     public enum ModifyMode {
-        Replace,
+        Clear,
         Append
     }
 }
