@@ -180,7 +180,7 @@ namespace SvgIconBuilder.Utils {
             rootElement.ViewBox.Width = rect.Width;
             rootElement.ViewBox.Height = rect.Height;
         }
-        public static SizeF GetSize(SvgImage image) {
+        public static SizeF GetSize(this SvgImage image) {
             return new System.Windows.Size(image.Width, image.Height).ToWinSize();
         }
         public static SvgElement FindElementByTag(SvgElement root, object tag) {
