@@ -110,7 +110,7 @@ namespace SvgIconBuilder.Components {
         /// </summary>
         public PaddingF? DefaultIconContentPadding {
             get {
-                if(surface.OptionsBehavior.ViewPortMode != ViewPortMode.Custom)
+                if(surface.OptionsBehavior.ViewPortMode != ViewPortMode.Default)
                     return null;
                 else return new PaddingF(2f);
             }
@@ -154,10 +154,10 @@ namespace SvgIconBuilder.Components {
             DialogService
                 .Init<ActionChoiceDialog>(requestIconSizesDialogId)
                 .With(
-                    clientControl: new IconSizeSelectionDialogControl(),
+                    messageBoxText: null, control: new IconSizeSelectionDialogControl(),
                     owner: dialogOwner,
-                    dialogButtons: MessageBoxButtons.OKCancel,
-                    buttonLabelIds: new StringId?[] { StringId.ConfirmationDialogNextButtonText },
+                    buttons: MessageBoxButtons.OKCancel,
+                    buttonsText: new StringId?[] { StringId.ConfirmationDialogNextButtonText },
                     defaultButton: MessageBoxDefaultButton.Button1);
             
             var saveDialog = DialogService.Init<SaveFileDialog>(saveIconDialogId);
@@ -242,7 +242,7 @@ namespace SvgIconBuilder.Components {
                 // this.
                 surface.ViewPort = new RectangleF(
                     Point.Empty,
-                    surface.OptionsBehavior.ViewPortMode == ViewPortMode.Custom
+                    surface.OptionsBehavior.ViewPortMode == ViewPortMode.Default
                     ? genParams.ViewportTargetSize ?? surface.DefaultViewPortSize
                     : iconImage.GetSize());
             }
@@ -272,7 +272,7 @@ namespace SvgIconBuilder.Components {
                             AddRemoveDiagramItemActions.RemoveItem(t, alreadyExistContainer);
                             AddRemoveDiagramItemActions.AddItems(t, surface, new[] { new ItemAddInfo(container, surface.RootItem(), indexAlreadyExistContainer) });
                         },
-                        TransactionContext.Custom,
+                        DevExpress.Diagram.Core.Native.TransactionContext.Custom,
                         null,
                         true,
                         RestoreSelectionInfo.RestoreSpecificItems(new[] { container }));
@@ -281,7 +281,7 @@ namespace SvgIconBuilder.Components {
                     SelectionActions.Execute(surface,(t) => {
                             AddRemoveDiagramItemActions.AddItems(t, surface, new[] { new ItemAddInfo(container, surface.RootItem()) });
                         },
-                        TransactionContext.Custom,
+                        DevExpress.Diagram.Core.Native.TransactionContext.Custom,
                         null,
                         true,
                         RestoreSelectionInfo.RestoreSpecificItems(new[] { container }));

@@ -235,7 +235,7 @@ namespace SvgIconBuilder.Components {
                 if (button != enableButton)
                     button.Visible = hottracked;
             }
-            enableButton.ImageOptions.SvgImage = hottracked ? (tag.Enabled ? Resources.CustomIconsFolderVisibleOff : Resources.CustomIconsFolderVisibleOn) : Resources.CustomIconsFolderVisibleOff;
+            enableButton.ImageOptions.SvgImage = hottracked ? (tag.Enabled ? Properties.Resources.CustomIconsFolderVisibleOff : Properties.Resources.CustomIconsFolderVisibleOn) : Properties.Resources.CustomIconsFolderVisibleOff;
             item.CancelUpdate();
             e.EditViewInfo.CalcViewInfo();
             e.DefaultDraw();

@@ -9,8 +9,6 @@ using DevExpress.Utils.Svg;
 using DevExpress.XtraBars.Ribbon;
 using System.Drawing;
 using System.Threading.Tasks;
-using SvgIconBuilder.Svg;
-using SvgIconBuilder.Frames.Settings;
 
 namespace SvgIconBuilder.Frames {
 
@@ -501,7 +499,7 @@ namespace SvgIconBuilder.Frames {
                 CustomIconsFoldersLoadInfos.AddRange(newlyCachedLoadInfos);
             }
             var targetSize = preferredIconSize ??
-                (group.IconsKind == SvgIconKind.Icons32 ? new Size(32, 32) : new Size(16, 16));
+                (group.IconsKind == SvgIconKind.Icon ? new Size(32, 32) : new Size(16, 16));
             // Icons is a lazy Load() sequence; it runs only when ToDictionary enumerates it, which
             // is also when errors and LoadedPaths fill, so this must happen before the gallery
             // Invoke.

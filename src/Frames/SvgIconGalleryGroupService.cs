@@ -75,8 +75,8 @@ namespace SvgIconBuilder.Frames {
         /// </summary>
         protected virtual void LoadEmbeddedIcons(SvgIconGalleryItemGroup iconGroup) {
             var galleryItems = SvgIconBuilder.Utils.SvgIconPackLoader.LoadIconsWith(
-                (string c) => { return iconGroup.IconsKind == SvgIconKind.Icons ? c != "Actions" : c == "Actions"; },
-                (i) => { i.ImageOptions.SvgImageSize = iconGroup.IconsKind == SvgIconKind.Icons ? new Size(32, 32) : new Size(16, 16); });
+                (string c) => { return iconGroup.IconsKind == SvgIconKind.Icon ? c != "Actions" : c == "Actions"; },
+                (i) => { i.ImageOptions.SvgImageSize = iconGroup.IconsKind == SvgIconKind.Icon ? new Size(32, 32) : new Size(16, 16); });
             foreach(var galleryItem in galleryItems) {
                 iconGroup.Items.Add(galleryItem);
             }

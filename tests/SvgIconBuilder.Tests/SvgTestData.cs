@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.IO;
 using System.Text;
+using DevExpress.Utils.Design;
 using DevExpress.Utils.Svg;
 
 namespace SvgIconBuilder.Tests {

@@ -30,6 +30,8 @@ namespace DevExpress.Utils {
         public Image GetSvgOrImageUriImage(ISvgPaletteProvider palette, object images, int index) {
             if(SvgImage != null) {
                 Size size = SvgImageSize.IsEmpty ? new Size((int)Math.Ceiling(SvgImage.Width), (int)Math.Ceiling(SvgImage.Height)) : SvgImageSize;
+                if(size.Width <= 0 || size.Height <= 0)
+                    size = new Size(16, 16);
                 return SvgImage.Render(size, palette);
             }
             if(Image != null)

@@ -38,13 +38,13 @@ namespace DevExpress.Utils {
                 StartPosition = FormStartPosition.CenterParent;
                 KeyPreview = true;
                 DoubleBuffered = true;
-                timer.Tick += (s, e) => Capture();
+                timer.Tick += (s, e) => CaptureScreen();
                 timer.Start();
             }
 
             public float ZoomFactor { get; private set; }
 
-            void Capture() {
+            void CaptureScreen() {
                 Size source = new Size(Math.Max(1, (int)(ClientSize.Width / ZoomFactor)), Math.Max(1, (int)(ClientSize.Height / ZoomFactor)));
                 Point cursor = Cursor.Position;
                 Bitmap bitmap = new Bitmap(source.Width, source.Height);
@@ -63,7 +63,7 @@ namespace DevExpress.Utils {
             }
             void Zoom(float delta) {
                 ZoomFactor = Math.Max(MinZoom, Math.Min(MaxZoom, ZoomFactor + delta));
-                Capture();
+                CaptureScreen();
             }
             protected override void OnPaint(PaintEventArgs e) {
                 base.OnPaint(e);

@@ -182,7 +182,8 @@ namespace DevExpress.XtraEditors {
 
     /// <summary>
     /// Two panels and a splitter. Horizontal puts the panels side by side; SplitterPosition is the
-    /// size of the fixed panel (Panel2 when FixedPanel is Panel2, Panel1 otherwise).
+    /// size of the fixed panel (Panel2 when FixedPanel is Panel2, Panel1 otherwise). A position
+    /// set before the control is big enough to hold it is applied once it is.
     /// </summary>
     public class SplitContainerControl : SplitContainer {
         SplitFixedPanel fixedPanel;
@@ -190,9 +191,6 @@ namespace DevExpress.XtraEditors {
 
         public SplitContainerControl() {
             Horizontal = true;
-            SplitterMoved += (s, e) => {
-                splitterPosition = fixedPanel == SplitFixedPanel.Panel2 ? TotalLength - SplitterDistance - SplitterWidth : SplitterDistance;
-            };
         }
         public bool Horizontal {
             get { return Orientation == Orientation.Vertical; }
@@ -211,9 +209,9 @@ namespace DevExpress.XtraEditors {
         }
         public int SplitterPosition {
             get {
-                if(splitterPosition < 0)
-                    return fixedPanel == SplitFixedPanel.Panel2 ? TotalLength - SplitterDistance - SplitterWidth : SplitterDistance;
-                return splitterPosition;
+                if(splitterPosition >= 0)
+                    return splitterPosition;
+                return fixedPanel == SplitFixedPanel.Panel2 ? TotalLength - SplitterDistance - SplitterWidth : SplitterDistance;
             }
             set {
                 splitterPosition = value;
@@ -225,8 +223,10 @@ namespace DevExpress.XtraEditors {
             if(splitterPosition < 0)
                 return;
             int distance = fixedPanel == SplitFixedPanel.Panel2 ? TotalLength - splitterPosition - SplitterWidth : splitterPosition;
-            if(distance > Panel1MinSize && distance < TotalLength - Panel2MinSize - SplitterWidth)
+            if(distance > Panel1MinSize && distance < TotalLength - Panel2MinSize - SplitterWidth) {
                 SplitterDistance = distance;
+                splitterPosition = -1;
+            }
         }
         protected override void OnSizeChanged(EventArgs e) {
             base.OnSizeChanged(e);

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.Utils.Svg rendering, written from this program's calls only; not the vendor's code.
 // Drawing is handed to the Svg package (namespace Svg), which reads the markup this object model writes.
 using System;
+using DevExpress.Utils.Design;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -3,11 +3,15 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 
-namespace DevExpress.Utils.Svg {
+namespace DevExpress.Utils.Design {
     /// <summary>Supplies the colours that palette style names (an element's class) resolve to.</summary>
     public interface ISvgPaletteProvider {
         Color GetColorByStyleName(string styleName, string defaultColor);
     }
+}
+
+namespace DevExpress.Utils.Svg {
+    using DevExpress.Utils.Design;
 
     public class SvgColor {
         public SvgColor(string name, Color value) {

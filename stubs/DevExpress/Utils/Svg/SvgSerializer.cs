@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.Utils.Svg reading and writing, written from this program's calls only; not the vendor's code.
 using System;
+using DevExpress.Utils.Design;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;

@@ -80,14 +80,30 @@ namespace DevExpress.XtraEditors.Drawing {
         }
     }
 
-    /// <summary>Draws the picture's raster image centered in the content, or nothing.</summary>
+    /// <summary>
+    /// Draws the picture centered in the content: the editor's SvgImage rendered to fit with the
+    /// view info's palette, else a raster EditValue, else the NullText.
+    /// </summary>
     sealed class PictureEditPainter : BaseEditPainter {
         public override void Draw(ControlGraphicsInfoArgs info) {
-            Image image = info.ViewInfo.EditValue as Image;
-            if(image == null)
-                return;
+            Graphics g = info.Cache.Graphics;
             Rectangle content = info.ViewInfo.ContentRect;
-            info.Cache.Graphics.DrawImage(image, PlacementHelper.Arrange(image.Size, content, ContentAlignment.MiddleCenter));
+            PictureEditViewInfo viewInfo = info.ViewInfo as PictureEditViewInfo;
+            PictureEdit edit = info.ViewInfo.Item.OwnerEdit as PictureEdit;
+            if(edit != null && edit.SvgImage != null && content.Width > 0 && content.Height > 0) {
+                using(Image rendered = edit.SvgImage.Render(content.Size, viewInfo != null ? viewInfo.SvgPalette : null))
+                    g.DrawImage(rendered, PlacementHelper.Arrange(rendered.Size, content, ContentAlignment.MiddleCenter));
+                return;
+            }
+            Image image = info.ViewInfo.EditValue as Image;
+            if(image != null) {
+                g.DrawImage(image, PlacementHelper.Arrange(image.Size, content, ContentAlignment.MiddleCenter));
+                return;
+            }
+            string nullText = (info.ViewInfo.Item as DevExpress.XtraEditors.Repository.RepositoryItemPictureEdit)?.NullText;
+            if(!string.IsNullOrEmpty(nullText))
+                TextRenderer.DrawText(g, nullText, info.ViewInfo.PaintAppearance.GetFont(), content, SystemColors.GrayText,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordBreak);
         }
     }
 }

@@ -114,6 +114,9 @@ namespace DevExpress.XtraEditors.Repository {
         internal virtual EditorButtonCollection CreateButtonCollection() {
             return new EditorButtonCollection();
         }
+        public override BaseEditViewInfo CreateViewInfo() {
+            return new ButtonEditViewInfo(this);
+        }
         public virtual void CreateDefaultButton() {
             Buttons.Add(new EditorButton(ButtonPredefines.Ellipsis));
         }

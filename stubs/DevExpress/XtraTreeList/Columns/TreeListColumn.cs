@@ -54,6 +54,7 @@ namespace DevExpress.XtraTreeList.Columns {
         public AppearanceObject AppearanceHeader { get; private set; }
         internal TreeList TreeList { get; set; }
         internal int AbsoluteIndex { get; set; }
+        bool HasVisibleIndex { get { return visibleIndex.HasValue; } }
 
         /// <summary>Whether the column shows; a hidden column has VisibleIndex -1.</summary>
         public bool Visible {
@@ -69,7 +70,7 @@ namespace DevExpress.XtraTreeList.Columns {
                 if(!Visible) return -1;
                 if(visibleIndex.HasValue) return visibleIndex.Value;
                 if(TreeList == null) return AbsoluteIndex;
-                return TreeList.Columns.Where(c => c.Visible && !c.visibleIndex.HasValue).ToList().IndexOf(this);
+                return TreeList.Columns.Where(c => c.Visible && !c.HasVisibleIndex).ToList().IndexOf(this);
             }
             set {
                 visibleIndex = value;

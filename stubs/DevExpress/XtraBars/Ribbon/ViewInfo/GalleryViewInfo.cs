@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Design;
 using DevExpress.Utils.Drawing;
-using DevExpress.Utils.Svg;
 
 namespace DevExpress.XtraBars.Ribbon.ViewInfo {
     /// <summary>What is under a point of a gallery.</summary>
