@@ -65,6 +65,7 @@ namespace SvgIconBuilder.Components {
     public class FormCaptionCustomButtonInfo : FormCaptionButton {
         public FormCaptionCustomButtonInfo(FormCaptionCustomButton owner) {
             Owner = owner;
+            Text = owner.Caption;
         }
         public FormCaptionCustomButton Owner { get; private set; }
         public bool Checked { get { return Owner.Checked; } }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using DevExpress.Utils.Svg;
 using SvgIconBuilder.Components;
+using SvgIconBuilder.Localization;
 
 namespace SvgIconBuilder.Utils {
     /// <summary>
@@ -30,10 +31,19 @@ namespace SvgIconBuilder.Utils {
                 using(Stream stream = assembly.GetManifestResourceStream(resourceName))
                     image = SvgImage.FromStream(stream);
                 image.Root.Id = EmbeddedIconId;
-                var item = CreateIconItem<SvgEmbeddedIconGalleryItem>(string.Join(".", parts, 1, parts.Length - 2), category, image);
+                var item = CreateIconItem<SvgEmbeddedIconGalleryItem>(string.Join(".", parts, 1, parts.Length - 2), GetCategoryDisplayName(category), image);
                 itemInitializer?.Invoke(item);
                 yield return item;
             }
+        }
+        /// <summary>
+        /// The category as the galleries show it: the localized name for the categories StringId
+        /// names, the resource name for the others (Actions).
+        /// </summary>
+        static string GetCategoryDisplayName(string category) {
+            if(!Enum.IsDefined(typeof(StringId), category))
+                return category;
+            return Localizer.GetString((StringId)Enum.Parse(typeof(StringId), category));
         }
         public static T CreateIconItem<T>(string name, string category, SvgImage image) where T : SvgIconGalleryItem, new() {
             var item = new T();

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraEditors editors, written from this program's calls only; not the vendor's code.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -191,22 +192,32 @@ namespace DevExpress.XtraEditors {
     }
 
     /// <summary>
-    /// A search box: FindDelay ms after the text changes (and when the clear button is clicked) it
-    /// runs ActionSearch, which hands the text to Client.
+    /// A search box: FindDelay ms after the text changes (at once on Enter, and when the clear
+    /// button is clicked) it runs ActionSearch, which hands the text to Client. Texts searched for
+    /// (Enter, or leaving the box) are kept as recent searches, most recent first; the drop-down
+    /// lists them and opens on a click in the text box when ShowDropDown is SingleClick, or with
+    /// the MRU button or Alt+Down. Escape clears the text.
     /// </summary>
     public class SearchControl : ButtonEdit {
+        const int MaxRecentSearches = 10;
         readonly Timer findTimer = new Timer();
+        readonly List<string> recentSearches = new List<string>();
+        ContextMenuStrip dropDown;
 
         public SearchControl() {
             findTimer.Tick += (s, e) => {
                 findTimer.Stop();
                 ActionSearch();
             };
+            MaskBox.MouseClick += OnMaskBoxMouseClick;
+            MaskBox.KeyDown += OnMaskBoxKeyDown;
         }
 
         public ISearchControlClient Client { get; set; }
         public new RepositoryItemSearchControl Properties { get { return (RepositoryItemSearchControl)fProperties; } }
         protected new SearchControlViewInfo ViewInfo { get { return (SearchControlViewInfo)base.ViewInfo; } }
+        internal IList<string> RecentSearches { get { return recentSearches; } }
+        internal bool IsDropDownShown { get { return dropDown != null && dropDown.Visible; } }
 
         protected override void CreateRepositoryItem() {
             fProperties = new RepositoryItemSearchControl();
@@ -217,18 +228,72 @@ namespace DevExpress.XtraEditors {
             findTimer.Interval = Math.Max(1, Properties.FindDelay);
             findTimer.Start();
         }
-        /// <summary>The clear button empties the text before ButtonClick is raised.</summary>
+        /// <summary>The clear button empties the text before ButtonClick is raised; the MRU button opens the drop-down.</summary>
         internal override void OnButtonClick(EditorButton button) {
             if(button is ClearButton)
                 EditValue = null;
+            else if(button is MRUButton)
+                OpenDropDown();
             base.OnButtonClick(button);
         }
         protected virtual void ActionSearch() {
             Client?.ApplyFindFilter(EditValue as string);
         }
+        void OnMaskBoxMouseClick(object sender, MouseEventArgs e) {
+            if(e.Button == MouseButtons.Left && Properties.ShowDropDown == DevExpress.XtraEditors.Controls.ShowDropDown.SingleClick)
+                OpenDropDown();
+        }
+        void OnMaskBoxKeyDown(object sender, KeyEventArgs e) {
+            if(e.KeyCode == Keys.Enter) {
+                findTimer.Stop();
+                ActionSearch();
+                AddRecentSearch();
+                e.SuppressKeyPress = true;
+            }
+            else if(e.KeyCode == Keys.Escape) {
+                EditValue = null;
+                e.SuppressKeyPress = true;
+            }
+            else if(e.KeyCode == Keys.Down && e.Alt) {
+                OpenDropDown();
+                e.SuppressKeyPress = true;
+            }
+        }
+        protected override void OnLeave(EventArgs e) {
+            base.OnLeave(e);
+            AddRecentSearch();
+        }
+        /// <summary>Keeps the typed text (shown in the text box, not empty) at the top of the recent searches.</summary>
+        void AddRecentSearch() {
+            string text = (EditValue as string)?.Trim();
+            if(!IsMaskBoxVisible || string.IsNullOrEmpty(text))
+                return;
+            recentSearches.RemoveAll(x => string.Equals(x, text, StringComparison.CurrentCultureIgnoreCase));
+            recentSearches.Insert(0, text);
+            if(recentSearches.Count > MaxRecentSearches)
+                recentSearches.RemoveRange(MaxRecentSearches, recentSearches.Count - MaxRecentSearches);
+        }
+        /// <summary>The list of recent searches under the box; choosing one searches for it. Nothing opens without any.</summary>
+        void OpenDropDown() {
+            if(recentSearches.Count == 0 || !IsHandleCreated)
+                return;
+            dropDown?.Dispose();
+            dropDown = new ContextMenuStrip();
+            foreach(string text in recentSearches) {
+                string value = text;
+                dropDown.Items.Add(new ToolStripMenuItem(value, null, (s, e) => {
+                    EditValue = value;
+                    MaskBox.SelectionStart = MaskBox.TextLength;
+                    MaskBox.Focus();
+                }));
+            }
+            dropDown.Show(this, new Point(MaskBox.Left, Height));
+        }
         protected override void Dispose(bool disposing) {
-            if(disposing)
+            if(disposing) {
                 findTimer.Dispose();
+                dropDown?.Dispose();
+            }
             base.Dispose(disposing);
         }
     }

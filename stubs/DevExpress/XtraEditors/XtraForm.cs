@@ -8,9 +8,34 @@ using DevExpress.Utils;
 namespace DevExpress.XtraEditors {
     /// <summary>
     /// A Form with a look and feel, a caption appearance, a caption that may hold HTML tags, and a
-    /// border painter made by CreateFormBorderPainter.
+    /// border painter made by CreateFormBorderPainter. The painter draws the caption (its image and
+    /// buttons) in a band at the top of the client area and takes the mouse there.
     /// </summary>
     public class XtraForm : Form {
+        public XtraForm() {
+            SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint, true);
+            Padding = new Padding(0, FormPainter.CaptionHeight, 0, 0);
+        }
+        protected override void OnPaint(PaintEventArgs e) {
+            base.OnPaint(e);
+            FormPainter.Draw(e.Graphics);
+        }
+        protected override void OnMouseDown(MouseEventArgs e) {
+            FormPainter.OnMouseDown(e);
+            base.OnMouseDown(e);
+        }
+        protected override void OnMouseMove(MouseEventArgs e) {
+            FormPainter.OnMouseMove(e);
+            base.OnMouseMove(e);
+        }
+        protected override void OnMouseUp(MouseEventArgs e) {
+            FormPainter.OnMouseUp(e);
+            base.OnMouseUp(e);
+        }
+        protected override void OnMouseLeave(System.EventArgs e) {
+            FormPainter.OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, -1, -1, 0));
+            base.OnMouseLeave(e);
+        }
         readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
         readonly AppearanceObject appearance = new AppearanceObject();
         FormPainter formPainter;

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraLayout.LayoutControl, written from this program's calls only; not the vendor's code.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
@@ -64,9 +65,34 @@ namespace DevExpress.XtraLayout {
             base.OnLayout(levent);
             if(initCount > 0 || Root == null)
                 return;
-            LayoutGroup(Root, Point.Empty, true);
+            foreach(var arranged in Arrange(Root, Point.Empty, true)) {
+                LayoutControlItem controlItem = arranged.Item as LayoutControlItem;
+                if(controlItem == null || controlItem.Control == null)
+                    continue;
+                controlItem.Control.Bounds = arranged.Bounds;
+                controlItem.Control.Visible = arranged.Visible && controlItem.ContentVisible;
+            }
+            Invalidate();
         }
-        void LayoutGroup(LayoutControlGroup group, Point origin, bool visible) {
+        /// <summary>Label items draw their image, and their text under it when it is visible.</summary>
+        protected override void OnPaint(PaintEventArgs e) {
+            base.OnPaint(e);
+            if(initCount > 0 || Root == null)
+                return;
+            foreach(var arranged in Arrange(Root, Point.Empty, true).Where(a => a.Visible && a.Item is SimpleLabelItem)) {
+                Rectangle bounds = arranged.Bounds;
+                if(arranged.Item.TextVisible && !string.IsNullOrEmpty(arranged.Item.Text)) {
+                    Rectangle textBounds = new Rectangle(bounds.X, bounds.Bottom - Font.Height, bounds.Width, Font.Height);
+                    TextRenderer.DrawText(e.Graphics, arranged.Item.Text, Font, textBounds, ForeColor, TextFormatFlags.HorizontalCenter);
+                    bounds.Height -= Font.Height;
+                }
+                Image image = arranged.Item.ViewInfo.LabelAppearance.GetImage(DevExpress.Utils.Drawing.ObjectState.Normal);
+                if(image != null)
+                    e.Graphics.DrawImage(image, bounds.X + (bounds.Width - image.Width) / 2, bounds.Y + (bounds.Height - image.Height) / 2, image.Width, image.Height);
+            }
+        }
+        /// <summary>The items of the group with their content rectangles (less the item padding), groups flattened.</summary>
+        IEnumerable<(BaseLayoutItem Item, Rectangle Bounds, bool Visible)> Arrange(LayoutControlGroup group, Point origin, bool visible) {
             Utils.Padding padding = group.ContentPadding;
             Point content = new Point(origin.X + group.Location.X + padding.Left, origin.Y + group.Location.Y + padding.Top);
             if(group == Root)
@@ -75,17 +101,14 @@ namespace DevExpress.XtraLayout {
                 bool itemVisible = visible && item.Visibility != LayoutVisibility.Never;
                 LayoutControlGroup child = item as LayoutControlGroup;
                 if(child != null) {
-                    LayoutGroup(child, content, itemVisible);
+                    foreach(var arranged in Arrange(child, content, itemVisible))
+                        yield return arranged;
                     continue;
                 }
-                LayoutControlItem controlItem = item as LayoutControlItem;
-                if(controlItem == null || controlItem.Control == null)
-                    continue;
-                Utils.Padding itemPadding = controlItem.Padding;
+                Utils.Padding itemPadding = item.Padding;
                 Rectangle bounds = new Rectangle(content.X + item.Location.X + itemPadding.Left, content.Y + item.Location.Y + itemPadding.Top,
                     Math.Max(0, item.Size.Width - itemPadding.Left - itemPadding.Right), Math.Max(0, item.Size.Height - itemPadding.Top - itemPadding.Bottom));
-                controlItem.Control.Bounds = bounds;
-                controlItem.Control.Visible = itemVisible && controlItem.ContentVisible;
+                yield return (item, bounds, itemVisible);
             }
         }
         void ISupportInitialize.BeginInit() {

@@ -15,9 +15,10 @@ namespace DevExpress.Skins.XtraForm {
     public enum FormCaptionButtonAction {
     }
 
-    /// <summary>A button of the form caption, hit-tested by its Bounds.</summary>
+    /// <summary>A button of the form caption, hit-tested by its Bounds; it shows its Text.</summary>
     public class FormCaptionButton {
         public Rectangle Bounds { get; set; }
+        public string Text { get; set; }
     }
 
     /// <summary>
@@ -75,7 +76,9 @@ namespace DevExpress.Skins.XtraForm {
                 return buttons;
             }
         }
-        Rectangle CaptionBounds { get { return new Rectangle(0, 0, owner.Width, SystemInformation.CaptionHeight); } }
+        /// <summary>The height of the caption band that XtraForm keeps at the top of its client area.</summary>
+        internal const int CaptionHeight = 34;
+        Rectangle CaptionBounds { get { return new Rectangle(0, 0, owner.ClientSize.Width, CaptionHeight); } }
         public Rectangle IconBounds {
             get {
                 Size size = GetIconSize();
@@ -130,6 +133,35 @@ namespace DevExpress.Skins.XtraForm {
             if(button == pressedButton)
                 state |= ObjectState.Pressed;
             return state;
+        }
+        /// <summary>Draws the caption band: background, icon, text, then the buttons right-aligned.</summary>
+        internal void Draw(Graphics graphics) {
+            using(var cache = new GraphicsCache(graphics)) {
+                DrawBackground(cache);
+                DrawIcon(cache);
+                DrawText(cache);
+            }
+            LayoutButtons(graphics);
+            foreach(FormCaptionButton button in Buttons)
+                DrawButton(graphics, button, CalcButtonState(button));
+        }
+        void LayoutButtons(Graphics graphics) {
+            int right = CaptionBounds.Right - 4;
+            var font = owner.Font;
+            for(int i = Buttons.Count - 1; i >= 0; i--) {
+                var button = Buttons[i];
+                int width = (int)graphics.MeasureString(button.Text ?? string.Empty, font).Width + 24;
+                button.Bounds = new Rectangle(right - width, 3, width, CaptionHeight - 6);
+                right -= width + 2;
+            }
+        }
+        void DrawButton(Graphics graphics, FormCaptionButton button, ObjectState state) {
+            Color back = (state & ObjectState.Pressed) != 0 ? SystemColors.ControlDark : (state & ObjectState.Hot) != 0 ? SystemColors.ControlLight : SystemColors.Control;
+            using(var brush = new SolidBrush(back))
+                graphics.FillRectangle(brush, button.Bounds);
+            graphics.DrawRectangle(SystemPens.ControlDark, button.Bounds);
+            Color fore = state == ObjectState.Disabled ? SystemColors.GrayText : SystemColors.ControlText;
+            TextRenderer.DrawText(graphics, button.Text, owner.Font, button.Bounds, fore, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
         }
         /// <summary>Gives the painter a window message first; true means it was handled.</summary>
         public virtual bool DoWndProc(ref Message msg) {

@@ -170,5 +170,10 @@ namespace DevExpress.XtraBars.Ribbon {
         internal void OnItemDoubleClick(GalleryItem item) {
             ItemDoubleClick?.Invoke(this, new GalleryItemClickEventArgs(null, this, item));
         }
+        protected override void Dispose(bool disposing) {
+            if(disposing && viewInfo != null)
+                viewInfo.ClearImages();
+            base.Dispose(disposing);
+        }
     }
 }

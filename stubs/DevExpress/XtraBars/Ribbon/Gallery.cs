@@ -113,6 +113,8 @@ namespace DevExpress.XtraBars.Ribbon {
         }
         /// <summary>A property changed; updateLayout asks the gallery to lay its items out again.</summary>
         protected virtual void OnPropertiesChanged(string propName, bool updateLayout) {
+            if(updateLayout)
+                Group?.Items.OnItemChanged();
             Gallery?.OnItemChanged(this, updateLayout);
         }
     }

@@ -8,6 +8,9 @@ using System.Windows.Forms;
 using DevExpress.Data.Filtering;
 using DevExpress.XtraBars.Ribbon.Gallery;
 
+// The tests look at which items a gallery shows.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("SvgIconBuilder.Tests")]
+
 namespace DevExpress.XtraBars.Ribbon {
     public enum GalleryItemGroupCaptionAlignment {
         Near,
@@ -15,8 +18,8 @@ namespace DevExpress.XtraBars.Ribbon {
     }
 
     /// <summary>
-    /// The items of a group. FilterCriteria keeps the filter that decides which items show; the
-    /// search adapter lists the item properties a text search looks in.
+    /// The items of a group. FilterCriteria decides which of the Visible items show (the search
+    /// adapter evaluates it and lists the item properties a text search looks in).
     /// </summary>
     public class GalleryItemCollection : IEnumerable<GalleryItem> {
         readonly List<GalleryItem> items = new List<GalleryItem>();
@@ -30,19 +33,31 @@ namespace DevExpress.XtraBars.Ribbon {
         }
 
         internal GalleryItemGroup Group { get; private set; }
+        /// <summary>The filter of the items; setting it lays the gallery out again.</summary>
         public CriteriaOperator FilterCriteria {
             get { return filterCriteria; }
             set {
                 filterCriteria = value;
                 SearchDataAdapter.RefreshData();
+                Group?.Gallery?.OnItemsChanged();
             }
         }
         internal SearchDataAdapter SearchDataAdapter {
             get {
-                if(searchDataAdapter == null)
+                if(searchDataAdapter == null) {
                     searchDataAdapter = CreateSearchDataAdapter();
+                    searchDataAdapter.SetDataSource(this);
+                }
                 return searchDataAdapter;
             }
+        }
+        /// <summary>The items the gallery shows: Visible ones that pass FilterCriteria, in order.</summary>
+        internal IEnumerable<GalleryItem> GetVisibleItems() {
+            return items.Where(x => x.Visible && SearchDataAdapter.IsFit(x));
+        }
+        /// <summary>An item's data changed: the filter is evaluated again.</summary>
+        internal void OnItemChanged() {
+            SearchDataAdapter.RefreshData();
         }
 
         protected virtual SearchDataAdapter CreateSearchDataAdapter() {

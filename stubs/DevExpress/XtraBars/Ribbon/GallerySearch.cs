@@ -22,20 +22,28 @@ namespace DevExpress.XtraBars.Ribbon.Gallery {
     }
 
     /// <summary>
-    /// Tells a text search which item properties to look in: Caption and every property marked
-    /// [SearchColumn] on the item type.
+    /// The data side of a group's items: it decides which items pass the collection's filter, and
+    /// tells a text search which item properties to look in (Caption, Hint and every property
+    /// marked [SearchColumn] on the item type). What it read from the items is kept until
+    /// RefreshData.
     /// </summary>
     public class SearchDataAdapter {
         readonly Type itemType;
         string[] columnNames;
+        HashSet<GalleryItem> fitItems;
+        GalleryItemCollection items;
 
         internal SearchDataAdapter(Type itemType) {
             this.itemType = itemType;
         }
+        internal void SetDataSource(GalleryItemCollection items) {
+            this.items = items;
+            RefreshData();
+        }
         internal string[] ColumnNames {
             get {
                 if(columnNames == null) {
-                    columnNames = new[] { nameof(GalleryItem.Caption) }
+                    columnNames = new[] { nameof(GalleryItem.Caption), nameof(GalleryItem.Hint) }
                         .Concat(itemType.GetProperties(BindingFlags.Public | BindingFlags.Instance)
                             .Where(p => p.IsDefined(typeof(SearchColumnAttribute), true))
                             .Select(p => p.Name))
@@ -44,16 +52,30 @@ namespace DevExpress.XtraBars.Ribbon.Gallery {
                 return columnNames;
             }
         }
-        /// <summary>Drops what the adapter read from the items, so it reads them again.</summary>
+        /// <summary>Drops what the adapter read from the items; the filter is evaluated again on the next query.</summary>
         public void RefreshData() {
             columnNames = null;
+            fitItems = null;
         }
-        /// <summary>A condition that holds when any search column contains the text.</summary>
+        /// <summary>Whether the item passes the filter criteria of the collection.</summary>
+        internal bool IsFit(GalleryItem item) {
+            if(fitItems == null) {
+                CriteriaOperator criteria = items != null ? items.FilterCriteria : null;
+                fitItems = new HashSet<GalleryItem>(items == null ? Enumerable.Empty<GalleryItem>() : items.Where(x => CriteriaOperator.Fit(criteria, x)));
+            }
+            return fitItems.Contains(item);
+        }
+        /// <summary>
+        /// The condition a search text makes: every word of the text is found (ignoring case) in at
+        /// least one search column. Null for an empty text.
+        /// </summary>
         internal CriteriaOperator CreateFindCriteria(string text) {
-            if(string.IsNullOrEmpty(text))
+            string[] words = (text ?? string.Empty).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if(words.Length == 0)
                 return null;
-            string criteria = string.Join(" Or ", ColumnNames.Select(c => "Contains([" + c + "], ?)"));
-            return CriteriaOperator.Parse(criteria, ColumnNames.Select(c => (object)text).ToArray());
+            string wordCriteria = "(" + string.Join(" Or ", ColumnNames.Select(c => "Contains([" + c + "], ?)")) + ")";
+            string criteria = string.Join(" And ", words.Select(w => wordCriteria));
+            return CriteriaOperator.Parse(criteria, words.SelectMany(w => ColumnNames.Select(c => (object)w)).ToArray());
         }
     }
 

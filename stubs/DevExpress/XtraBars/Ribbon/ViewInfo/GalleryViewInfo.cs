@@ -2,11 +2,13 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Design;
 using DevExpress.Utils.Drawing;
+using DevExpress.Utils.Svg;
 
 namespace DevExpress.XtraBars.Ribbon.ViewInfo {
     /// <summary>What is under a point of a gallery.</summary>
@@ -15,14 +17,16 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo {
     }
 
     /// <summary>
-    /// The layout of a gallery: groups top to bottom, each with its caption control and its
-    /// visible items in wrapped rows. Bounds are in content coordinates; TranslateRect moves them
-    /// to the scrolled client area.
+    /// The layout of a gallery: groups top to bottom, each with its caption control and its shown
+    /// items (Visible and passing the group's filter) in wrapped rows. Bounds are in content
+    /// coordinates; TranslateRect moves them to the scrolled client area. Rendered item images are
+    /// kept across layouts while the item's image and size stay the same.
     /// </summary>
     public class BaseGalleryViewInfo {
         const int ItemPadding = 4;
         readonly List<GalleryItemGroupViewInfo> groups = new List<GalleryItemGroupViewInfo>();
         readonly RibbonHitInfo hitInfo = new RibbonHitInfo();
+        readonly Dictionary<GalleryItem, RenderedImage> renderedImages = new Dictionary<GalleryItem, RenderedImage>();
 
         public BaseGalleryViewInfo(BaseGallery gallery) {
             Gallery = gallery;
@@ -35,6 +39,7 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo {
         internal int LayoutWidth { get; private set; }
         internal int ContentHeight { get; private set; }
         internal Point ScrollOffset { get; set; }
+        internal IEnumerable<GalleryItemGroupViewInfo> Groups { get { return groups; } }
 
         protected virtual GalleryItemGroupViewInfo CreateGroupInfo(BaseGalleryViewInfo galleryInfo, GalleryItemGroup group) {
             return new GalleryItemGroupViewInfo(galleryInfo, group);
@@ -48,6 +53,7 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo {
         internal void CalcViewInfo(int width) {
             groups.Clear();
             int y = 0;
+            Size maxImageSize = Gallery.UseMaxImageSize ? GetMaxImageSize() : Size.Empty;
             foreach(GalleryItemGroup group in Gallery.Groups) {
                 GalleryItemGroupViewInfo groupInfo = CreateGroupInfo(this, group);
                 if(Gallery.ShowGroupCaption && group.CaptionControl != null) {
@@ -55,19 +61,21 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo {
                     groupInfo.CaptionBounds = new Rectangle(0, y, captionWidth, group.CaptionControlSize.Height);
                     y += group.CaptionControlSize.Height;
                 }
-                y = LayoutItems(groupInfo, y, width);
+                y = LayoutItems(groupInfo, y, width, maxImageSize);
                 groups.Add(groupInfo);
             }
+            DropUnusedImages();
             LayoutWidth = width;
             ContentHeight = y;
             IsReady = true;
         }
-        int LayoutItems(GalleryItemGroupViewInfo groupInfo, int top, int width) {
+        int LayoutItems(GalleryItemGroupViewInfo groupInfo, int top, int width, Size maxImageSize) {
             var row = new List<GalleryItemViewInfo>();
             int x = 0, y = top, rowHeight = 0;
-            foreach(GalleryItem item in groupInfo.Group.Items.Where(i => i.Visible)) {
+            foreach(GalleryItem item in groupInfo.Group.Items.GetVisibleItems()) {
                 GalleryItemViewInfo itemInfo = groupInfo.CreateItemInfo(item);
-                Size cell = GetItemImageSize(item) + new Size(ItemPadding * 2, ItemPadding * 2);
+                Size imageSize = maxImageSize.IsEmpty ? GetItemImageSize(item) : maxImageSize;
+                Size cell = imageSize + new Size(ItemPadding * 2, ItemPadding * 2);
                 if(x > 0 && x + cell.Width > width) {
                     AlignRow(row, x, width);
                     row.Clear();
@@ -76,6 +84,7 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo {
                     rowHeight = 0;
                 }
                 itemInfo.Bounds = new Rectangle(x, y, cell.Width, cell.Height);
+                itemInfo.ImageSize = imageSize;
                 row.Add(itemInfo);
                 groupInfo.Items.Add(itemInfo);
                 x += cell.Width;
@@ -93,6 +102,15 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo {
                 r.Offset(shift, 0);
                 itemInfo.Bounds = r;
             }
+        }
+        /// <summary>The largest image size of the shown items, for a gallery that gives every item that size.</summary>
+        Size GetMaxImageSize() {
+            Size max = Size.Empty;
+            foreach(GalleryItem item in Gallery.Groups.SelectMany(g => g.Items.GetVisibleItems())) {
+                Size size = GetItemImageSize(item);
+                max = new Size(Math.Max(max.Width, size.Width), Math.Max(max.Height, size.Height));
+            }
+            return max;
         }
         Size GetItemImageSize(GalleryItem item) {
             Size size = Gallery.ImageSize;
@@ -125,27 +143,85 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo {
             hitInfo.GalleryItem = groups.SelectMany(g => g.Items).Where(i => TranslateRect(i.Bounds).Contains(clientPoint)).Select(i => i.Item).FirstOrDefault();
             return old != hitInfo.GalleryItem;
         }
-        internal void Draw(GraphicsCache cache) {
-            foreach(GalleryItemViewInfo itemInfo in groups.SelectMany(g => g.Items))
-                DrawItem(cache.Graphics, itemInfo);
+        /// <summary>The client bounds of a shown item; empty when it is not shown.</summary>
+        internal Rectangle GetItemBounds(GalleryItem item) {
+            GalleryItemViewInfo info = groups.SelectMany(g => g.Items).FirstOrDefault(i => i.Item == item);
+            return info == null ? Rectangle.Empty : TranslateRect(info.Bounds);
         }
+        internal void Draw(GraphicsCache cache, Rectangle clip) {
+            foreach(GalleryItemViewInfo itemInfo in groups.SelectMany(g => g.Items)) {
+                if(TranslateRect(itemInfo.Bounds).IntersectsWith(clip))
+                    DrawItem(cache.Graphics, itemInfo);
+            }
+        }
+        /// <summary>
+        /// A cell: an optional background, the checked item filled and the hot item framed in the
+        /// highlight colour, the image centred (or stretched over the cell's image area).
+        /// </summary>
         void DrawItem(Graphics g, GalleryItemViewInfo itemInfo) {
             Rectangle bounds = TranslateRect(itemInfo.Bounds);
+            bool hot = itemInfo.Item == hitInfo.GalleryItem;
             if(Gallery.DrawImageBackground)
                 g.FillRectangle(SystemBrushes.ControlLight, bounds);
-            if(itemInfo.Item.Checked) {
-                using(var brush = new SolidBrush(Color.FromArgb(96, SystemColors.Highlight)))
+            if(itemInfo.Item.Checked || hot) {
+                using(var brush = new SolidBrush(Color.FromArgb(itemInfo.Item.Checked ? 110 : 45, SystemColors.Highlight)))
                     g.FillRectangle(brush, bounds);
             }
-            if(itemInfo.Item == hitInfo.GalleryItem)
-                g.DrawRectangle(SystemPens.Highlight, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
-            Image image = itemInfo.GetImage();
+            if(hot || itemInfo.Item.Checked) {
+                using(var pen = new Pen(itemInfo.Item.Checked ? SystemColors.Highlight : Color.FromArgb(160, SystemColors.Highlight)))
+                    g.DrawRectangle(pen, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
+            }
+            Image image = GetItemImage(itemInfo);
             if(image == null)
                 return;
             Rectangle imageBounds = Rectangle.Inflate(bounds, -ItemPadding, -ItemPadding);
             if(Gallery.ItemImageLayout != ImageLayoutMode.Stretch)
                 imageBounds = PlacementHelper.Arrange(new Size(Math.Min(image.Width, imageBounds.Width), Math.Min(image.Height, imageBounds.Height)), imageBounds, ContentAlignment.MiddleCenter);
+            g.InterpolationMode = InterpolationMode.HighQualityBicubic;
             g.DrawImage(image, imageBounds);
+        }
+        /// <summary>
+        /// The item's image: a raster image as it is, an SVG image rendered at the cell's image size
+        /// in the item's palette. A rendering is reused while the item's image and size stay the same.
+        /// </summary>
+        Image GetItemImage(GalleryItemViewInfo itemInfo) {
+            GalleryItem item = itemInfo.Item;
+            SvgImage svgImage = item.ImageOptions.SvgImage;
+            if(svgImage == null)
+                return item.ImageOptions.GetSvgOrImageUriImage((ISvgPaletteProvider)null, null, -1);
+            Size size = itemInfo.ImageSize;
+            if(size.Width <= 0 || size.Height <= 0)
+                size = new Size(16, 16);
+            ISvgPaletteProvider palette = itemInfo.SvgPalette;
+            RenderedImage rendered;
+            if(renderedImages.TryGetValue(item, out rendered)) {
+                if(rendered.Source == svgImage && rendered.Size == size && rendered.Palette == palette)
+                    return rendered.Image;
+                rendered.Image.Dispose();
+                renderedImages.Remove(item);
+            }
+            rendered = new RenderedImage { Source = svgImage, Size = size, Palette = palette, Image = svgImage.Render(size, palette) };
+            renderedImages.Add(item, rendered);
+            return rendered.Image;
+        }
+        void DropUnusedImages() {
+            var shown = new HashSet<GalleryItem>(groups.SelectMany(g => g.Items).Select(i => i.Item));
+            foreach(GalleryItem item in renderedImages.Keys.Where(i => !shown.Contains(i) && i.Gallery != Gallery).ToList()) {
+                renderedImages[item].Image.Dispose();
+                renderedImages.Remove(item);
+            }
+        }
+        internal void ClearImages() {
+            foreach(RenderedImage rendered in renderedImages.Values)
+                rendered.Image.Dispose();
+            renderedImages.Clear();
+        }
+
+        sealed class RenderedImage {
+            public SvgImage Source;
+            public Size Size;
+            public ISvgPaletteProvider Palette;
+            public Image Image;
         }
     }
 
@@ -154,7 +230,7 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo {
         }
     }
 
-    /// <summary>The layout of one group: its caption bounds and its visible items.</summary>
+    /// <summary>The layout of one group: its caption bounds and its shown items.</summary>
     public class GalleryItemGroupViewInfo {
         public GalleryItemGroupViewInfo(BaseGalleryViewInfo viewInfo, GalleryItemGroup group) {
             GalleryInfo = viewInfo;
@@ -175,10 +251,8 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo {
         }
     }
 
-    /// <summary>The layout of one item; its image is drawn with the palette GetSvgPalette gives.</summary>
+    /// <summary>The layout of one item; its SVG image is drawn with the palette GetSvgPalette gives.</summary>
     public class GalleryItemViewInfo {
-        Image image;
-
         public GalleryItemViewInfo(GalleryItemGroupViewInfo itemGroupViewInfo, GalleryItem item) {
             GroupInfo = itemGroupViewInfo;
             Item = item;
@@ -186,15 +260,12 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo {
         internal GalleryItemGroupViewInfo GroupInfo { get; private set; }
         internal GalleryItem Item { get; private set; }
         internal Rectangle Bounds { get; set; }
+        internal Size ImageSize { get; set; }
 
-        /// <summary>The palette the item's SVG image is drawn with; null means the skin's colours.</summary>
+        /// <summary>The palette the item's SVG image is drawn with; null means the default colours.</summary>
         protected virtual ISvgPaletteProvider GetSvgPalette() {
             return null;
         }
-        internal Image GetImage() {
-            if(image == null)
-                image = Item.ImageOptions.GetSvgOrImageUriImage(GetSvgPalette(), null, -1);
-            return image;
-        }
+        internal ISvgPaletteProvider SvgPalette { get { return GetSvgPalette(); } }
     }
 }
