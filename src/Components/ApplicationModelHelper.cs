@@ -87,7 +87,7 @@ namespace SvgIconBuilder.Components {
             }
             foreach(var item in gallery.Groups.SelectMany(g => g.Items.Cast<GalleryItem>()).ToList())
                 if(item.Checked != Equals(item.Tag, colorId))
-                    gallery.SetItemCheck(item, !item.Checked, false, false);
+                    gallery.SetItemCheckInternal(item, !item.Checked);
         }
         /// <summary>
         /// Checks the margin button whose padding the selected icon has.

@@ -224,11 +224,15 @@ namespace SvgIconBuilder.Utils {
             var elementPen = targetElement.GetPen(1d);
 
             if(elementPen != null && pathKind == SvgElementPathKind.OutlinePath) {
+                var unwidenedPoints = elementPath.PathPoints;
                 using(var matrix = new Matrix()) {
                     // Widening turns the stroke into a fillable outline using flatness 0.01,
                     // before the path is mapped to image coordinates.
                     elementPath.Widen(elementPen, matrix, 0.01f);
                 }
+                // libgdiplus (Mono) does not implement Widen and leaves the path as it was.
+                if(elementPath.PathPoints.SequenceEqual(unwidenedPoints))
+                    elementPath = WidenStroke(elementPath, elementPen.Width);
             }
 
             var matrixFromDrawingToImage = SvgElementHelper.GetElementTransform(image.Root).ToWinMatrix();
@@ -245,6 +249,53 @@ namespace SvgIconBuilder.Utils {
                 return null;
 
             return elementPath;
+        }
+        /// <summary>
+        /// The area a stroke of the width covers along the path, built by hand: a band along each
+        /// flattened segment and a disc at each point, all turning the same way and filled by the
+        /// nonzero rule, so they add up to one area.
+        /// </summary>
+        static GraphicsPath WidenStroke(GraphicsPath path, float width) {
+            var result = new GraphicsPath(FillMode.Winding);
+            float half = width / 2;
+            if(half <= 0)
+                return result;
+            using(var flat = (GraphicsPath)path.Clone()) {
+                flat.Flatten(new Matrix(), 0.01f);
+                var points = flat.PathPoints;
+                var types = flat.PathTypes;
+                int start = 0;
+                for(int i = 0; i < points.Length; i++) {
+                    // A figure ends before the next start point, or at the last point.
+                    if(i + 1 < points.Length && (types[i + 1] & (byte)PathPointType.PathTypeMask) != (byte)PathPointType.Start)
+                        continue;
+                    var figure = points.Skip(start).Take(i - start + 1).ToList();
+                    if((types[i] & (byte)PathPointType.CloseSubpath) != 0)
+                        figure.Add(figure[0]);
+                    for(int k = 0; k + 1 < figure.Count; k++) {
+                        PointF a = figure[k], b = figure[k + 1];
+                        float dx = b.X - a.X, dy = b.Y - a.Y, length = (float)Math.Sqrt(dx * dx + dy * dy);
+                        if(length == 0)
+                            continue;
+                        float nx = -dy / length * half, ny = dx / length * half;
+                        AddClockwisePolygon(result, new[] { new PointF(a.X + nx, a.Y + ny), new PointF(b.X + nx, b.Y + ny), new PointF(b.X - nx, b.Y - ny), new PointF(a.X - nx, a.Y - ny) });
+                    }
+                    foreach(var point in figure.Distinct())
+                        AddClockwisePolygon(result, Enumerable.Range(0, 16).Select(k => new PointF(point.X + half * (float)Math.Cos(k * Math.PI / 8), point.Y + half * (float)Math.Sin(k * Math.PI / 8))).ToArray());
+                    start = i + 1;
+                }
+            }
+            return result;
+        }
+        static void AddClockwisePolygon(GraphicsPath path, PointF[] polygon) {
+            double area = 0;
+            for(int i = 0; i < polygon.Length; i++) {
+                var next = polygon[(i + 1) % polygon.Length];
+                area += polygon[i].X * next.Y - next.X * polygon[i].Y;
+            }
+            if(area < 0)
+                Array.Reverse(polygon);
+            path.AddPolygon(polygon);
         }
         public static void SetDeepVisualElementProperty(SvgImage image, Action<SvgElementProperties> setter) {
             var deepVisualElement = GetDeepVisualElement(image.Root);

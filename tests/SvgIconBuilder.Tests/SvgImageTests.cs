@@ -23,6 +23,9 @@ namespace SvgIconBuilder.Tests {
             }
             using(var bitmap = SvgTestData.Render(image, 64, IconPalettes.Dark))
                 AssertColor(IconPalettes.GetPaletteColorByStyle(IconPalettes.DarkPaletteId, "Blue"), bitmap.GetPixel(48, 48));
+            var translucent = SvgTestData.Parse("<svg xmlns='http://www.w3.org/2000/svg' viewBox='0 0 8 8'><g fill='#FF0000' opacity='0.5'><rect x='1' y='1' width='6' height='6'/></g></svg>");
+            using(var bitmap = SvgTestData.Render(translucent, 80))
+                Assert.InRange(bitmap.GetPixel(40, 40).A, 100, 160);
         }
 
         [Fact]

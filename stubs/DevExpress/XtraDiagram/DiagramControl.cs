@@ -3,11 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
 using DevExpress.LookAndFeel;
+using DevExpress.Utils.Drawing;
 using DevExpress.XtraDiagram.Adorners;
 using DevExpress.XtraDiagram.Base;
 using DevExpress.XtraDiagram.Native;
@@ -17,7 +19,10 @@ using DevExpress.XtraDiagram.ViewInfo;
 namespace DevExpress.XtraDiagram {
     /// <summary>
     /// A diagram on a WinForms control: a tree of items under a root, a selection, an undo history
-    /// and a mapping between logical and display coordinates (DiagramViewInfo).
+    /// and a mapping between logical and display coordinates (DiagramViewInfo). It paints the
+    /// background (with the grid when ShowGrid is on), then each item in its own coordinates
+    /// (CustomDrawItem may take over), then the selection adorner; the mouse and keyboard go to
+    /// its handler (DiagramControlHandler).
     /// </summary>
     public class DiagramControl : Control, IDiagramControl, ISupportInitialize {
         readonly List<DiagramItem> selection = new List<DiagramItem>();
@@ -27,12 +32,14 @@ namespace DevExpress.XtraDiagram {
         DiagramControlViewInfo viewInfo;
         DiagramControlHandler handler;
         DiagramCommandsBase commands;
+        IAdornerFactory adornerFactory;
         EventHandler commandsRequerySuggested;
 
         public static ItemTypeRegistrator ItemTypeRegistrator { get; } = new ItemTypeRegistrator();
 
         public DiagramControl() {
-            SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
+            SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw | ControlStyles.UserPaint | ControlStyles.Selectable, true);
+            BackColor = Color.White;
             Root = new DiagramRoot(this);
             UndoManager = new UndoManager();
             LookAndFeel = new UserLookAndFeel();
@@ -72,7 +79,7 @@ namespace DevExpress.XtraDiagram {
         public DiagramCommandsBase Commands {
             get {
                 if(commands == null)
-                    commands = new DiagramCommandsBase(RaiseCommandsRequerySuggested);
+                    commands = new DiagramCommandsBase(this, UndoManager, RaiseCommandsRequerySuggested);
                 return commands;
             }
         }
@@ -99,6 +106,14 @@ namespace DevExpress.XtraDiagram {
             }
         }
         internal DiagramRoot Root { get; }
+        /// <summary>The adorner factory the diagram (or a derived control that implements IDiagramControl again) creates, made once.</summary>
+        IAdornerFactory AdornerFactory {
+            get {
+                if(adornerFactory == null)
+                    adornerFactory = ((IDiagramControl)this).CreateAdornerFactory();
+                return adornerFactory;
+            }
+        }
 
         protected virtual DiagramOptionsView CreateOptionsView() {
             return new DiagramOptionsView(this);
@@ -170,11 +185,17 @@ namespace DevExpress.XtraDiagram {
         public DiagramItem CalcHitItem(PointF point) {
             return CalcHitItem(Root.Items, DiagramViewInfo.TransformToLogicPoint(point), point);
         }
+        /// <summary>The item at the point among the items of <paramref name="container"/> (and theirs).</summary>
+        internal DiagramItem CalcHitItem(DiagramContainer container, PointF point) {
+            return CalcHitItem(container.Items, DiagramViewInfo.TransformToLogicPoint(point), point);
+        }
         DiagramItem CalcHitItem(DiagramItemCollection items, PointF logicPoint, PointF point) {
             for(int i = items.Count - 1; i >= 0; i--) {
                 var item = items[i];
+                if(!item.Controller.IsVisible)
+                    continue;
                 var container = item as DiagramContainer;
-                var args = new CustomHitTestEventArgs(item, point, container == null && item.GetAbsoluteBounds().Contains(logicPoint));
+                var args = new CustomHitTestEventArgs(item, point, container == null && item.ContainsLogicPoint(logicPoint));
                 CustomHitTest?.Invoke(this, args);
                 if(args.Result)
                     return item;
@@ -192,6 +213,7 @@ namespace DevExpress.XtraDiagram {
         }
         void IDiagramControl.RaiseSelectionChanged() {
             OnSelectionChanged(new DiagramSelectionChangedEventArgs());
+            RaiseCommandsRequerySuggested();
         }
         /// <summary>Called first when the control is disposed.</summary>
         protected virtual void OnBeforeDispose() {
@@ -226,6 +248,7 @@ namespace DevExpress.XtraDiagram {
             selection.Clear();
             selection.AddRange(newSelection);
             OnSelectionChanged(new DiagramSelectionChangedEventArgs());
+            RaiseCommandsRequerySuggested();
         }
         internal void OnItemsCollectionChanged(ItemsChangedAction action) {
             if(action == ItemsChangedAction.Remove && selection.RemoveAll(x => x.GetDiagram() != this) > 0)
@@ -235,6 +258,108 @@ namespace DevExpress.XtraDiagram {
         }
         internal void RaiseCommandsRequerySuggested() {
             commandsRequerySuggested?.Invoke(this, EventArgs.Empty);
+        }
+        internal void RaiseQueryItemsModifySelectionMode(DiagramQueryItemsModifySelectionModeEventArgs e) {
+            QueryItemsModifySelectionMode?.Invoke(this, e);
+        }
+        internal void RaiseItemsMoving(DiagramItemsMovingEventArgs e) {
+            ItemsMoving?.Invoke(this, e);
+        }
+        /// <summary>Runs a built-in command through its registered handler, then repaints; false when it cannot execute.</summary>
+        internal bool ExecuteCommand(DiagramCommandBase command) {
+            if(!Commands.Execute(command, null))
+                return false;
+            LayoutChanged();
+            return true;
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e) {
+            Handler.OnMouseDown(e);
+            base.OnMouseDown(e);
+        }
+        protected override void OnMouseMove(MouseEventArgs e) {
+            Handler.OnMouseMove(e);
+            base.OnMouseMove(e);
+        }
+        protected override void OnMouseUp(MouseEventArgs e) {
+            Handler.OnMouseUp(e);
+            base.OnMouseUp(e);
+        }
+        protected override void OnKeyDown(KeyEventArgs e) {
+            if(Handler.OnKeyDown(e))
+                e.Handled = true;
+            base.OnKeyDown(e);
+        }
+
+        protected override void OnPaint(PaintEventArgs e) {
+            var graphics = e.Graphics;
+            graphics.Clear(BackColor);
+            if(OptionsView.ShowGrid)
+                DrawGrid(graphics);
+            CustomDrawBackground?.Invoke(this, new CustomDrawBackgroundEventArgs(graphics, ClientRectangle));
+            foreach(var item in Root.Items.ToList())
+                DrawItem(graphics, item);
+            DrawSelection(graphics);
+            base.OnPaint(e);
+        }
+        /// <summary>A line every cell of the measure unit (one logical unit without one), a darker one every fourth; cells under 4 pixels are merged.</summary>
+        void DrawGrid(Graphics graphics) {
+            float zoom = OptionsView.ZoomFactor;
+            double cell = OptionsView.MeasureUnit != null && OptionsView.MeasureUnit.GridCellSize > 0 ? OptionsView.MeasureUnit.GridCellSize : 1d;
+            while(cell * zoom < 4)
+                cell *= 2;
+            var origin = ViewInfo.Origin;
+            float step = (float)(cell * zoom);
+            using(var minorPen = new Pen(Color.FromArgb(232, 232, 232)))
+            using(var majorPen = new Pen(Color.FromArgb(205, 205, 205))) {
+                int first = (int)Math.Floor(-origin.X / step), last = (int)Math.Ceiling((ClientSize.Width - origin.X) / step);
+                for(int i = first; i <= last; i++) {
+                    float x = origin.X + i * step;
+                    graphics.DrawLine(i % 4 == 0 ? majorPen : minorPen, x, 0, x, ClientSize.Height);
+                }
+                first = (int)Math.Floor(-origin.Y / step);
+                last = (int)Math.Ceiling((ClientSize.Height - origin.Y) / step);
+                for(int i = first; i <= last; i++) {
+                    float y = origin.Y + i * step;
+                    graphics.DrawLine(i % 4 == 0 ? majorPen : minorPen, 0, y, ClientSize.Width, y);
+                }
+            }
+        }
+        /// <summary>Draws a visible item in its own coordinates (CustomDrawItem first, the item's view unless handled), then the items it holds.</summary>
+        void DrawItem(Graphics graphics, DiagramItem item) {
+            if(!item.Controller.IsVisible)
+                return;
+            var state = graphics.Save();
+            ViewInfo.ApplyItemTransform(graphics, item);
+            graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            var args = new CustomDrawItemEventArgs(item, graphics, mode => DrawItemView(graphics, item));
+            CustomDrawItem?.Invoke(this, args);
+            if(!args.Handled)
+                DrawItemView(graphics, item);
+            graphics.Restore(state);
+            var container = item as DiagramContainer;
+            if(container != null)
+                foreach(var child in container.Items.ToList())
+                    DrawItem(graphics, child);
+        }
+        void DrawItemView(Graphics graphics, DiagramItem item) {
+            var view = item.CreateItemView(ViewInfo);
+            if(view == null)
+                return;
+            var state = graphics.Save();
+            view.Draw(graphics, item.Size);
+            graphics.Restore(state);
+        }
+        void DrawSelection(Graphics graphics) {
+            var selectedItems = SelectedItems.Where(x => !(x is DiagramRoot)).ToList();
+            var factory = AdornerFactory as DiagramAdornerFactory;
+            if(selectedItems.Count == 0 || factory == null)
+                return;
+            var adorner = factory.CreateSelectionAdorner(new DefaultSelectionLayerHandler(), null, new SizeF(7, 7), selectedItems.Count > 1, new RotationGripViewInfo(), null);
+            var state = graphics.Save();
+            using(var cache = new GraphicsCache(graphics))
+                adorner.Draw(cache, ViewInfo);
+            graphics.Restore(state);
         }
     }
 }

@@ -22,6 +22,7 @@ namespace DevExpress.XtraDiagram {
     /// </summary>
     public abstract class DiagramItem : IDiagramItem {
         RectangleF bounds;
+        float angle;
         DiagramItemController controller;
 
         protected DiagramItem() {
@@ -29,31 +30,49 @@ namespace DevExpress.XtraDiagram {
             Appearance = new DiagramAppearanceObject();
         }
 
+        /// <summary>Setting it repaints the diagram; a new size also drops a shape's geometry, which is rebuilt for that size.</summary>
         public RectangleF Bounds {
             get { return bounds; }
-            set { bounds = value; }
+            set {
+                if(bounds == value)
+                    return;
+                bool sizeChanged = bounds.Size != value.Size;
+                bounds = value;
+                if(sizeChanged)
+                    OnSizeChanged();
+                OnChanged();
+            }
         }
         public float X {
             get { return bounds.X; }
-            set { bounds.X = value; }
+            set { Bounds = new RectangleF(value, bounds.Y, bounds.Width, bounds.Height); }
         }
         public float Y {
             get { return bounds.Y; }
-            set { bounds.Y = value; }
+            set { Bounds = new RectangleF(bounds.X, value, bounds.Width, bounds.Height); }
         }
         public float Width {
             get { return bounds.Width; }
-            set { bounds.Width = value; }
+            set { Bounds = new RectangleF(bounds.X, bounds.Y, value, bounds.Height); }
         }
         public float Height {
             get { return bounds.Height; }
-            set { bounds.Height = value; }
+            set { Bounds = new RectangleF(bounds.X, bounds.Y, bounds.Width, value); }
         }
         public SizeF Size {
             get { return bounds.Size; }
-            set { bounds.Size = value; }
+            set { Bounds = new RectangleF(bounds.Location, value); }
         }
-        public float Angle { get; set; }
+        /// <summary>The rotation about the item's centre, in degrees; a positive angle turns it counterclockwise on screen.</summary>
+        public float Angle {
+            get { return angle; }
+            set {
+                if(angle == value)
+                    return;
+                angle = value;
+                OnChanged();
+            }
+        }
         public SizeF MinSize { get; set; }
         public bool CanResize { get; set; }
         public bool CanEdit { get; set; }
@@ -87,6 +106,26 @@ namespace DevExpress.XtraDiagram {
 
         internal virtual DiagramItemController CreateItemController() {
             return new DiagramItemController(this);
+        }
+        internal virtual void OnSizeChanged() {
+        }
+        /// <summary>A property that shows on screen changed: the diagram repaints.</summary>
+        internal void OnChanged() {
+            var diagram = GetDiagram();
+            if(diagram != null)
+                diagram.LayoutChanged();
+        }
+        /// <summary>
+        /// Whether the logical point (diagram coordinates) is inside the item: within its bounds,
+        /// with its rotation undone.
+        /// </summary>
+        internal bool ContainsLogicPoint(PointF logicPoint) {
+            var position = DevExpress.Diagram.Core.Native.DiagramItemExtensions.GetRelativePosition(this, new System.Windows.Point(logicPoint.X, logicPoint.Y));
+            return position.X >= 0 && position.Y >= 0 && position.X <= Width && position.Y <= Height;
+        }
+        /// <summary>The object that draws the item in its own coordinates (0, 0, Width, Height).</summary>
+        internal virtual IDiagramItemView CreateItemView(DiagramControlViewInfo viewInfo) {
+            return new DiagramContainerItemView(this);
         }
         /// <summary>The bounds in diagram coordinates (parents' locations added).</summary>
         internal RectangleF GetAbsoluteBounds() {
@@ -214,6 +253,7 @@ namespace DevExpress.XtraDiagram {
             set {
                 shape = value;
                 shapeGeometry = null;
+                OnChanged();
             }
         }
         /// <summary>The geometry built by the controller (DiagramShapeController.UpdateShape); null without a Shape.</summary>
@@ -243,6 +283,12 @@ namespace DevExpress.XtraDiagram {
         }
         internal override DiagramItemController CreateItemController() {
             return CreateShapeController();
+        }
+        internal override void OnSizeChanged() {
+            shapeGeometry = null;
+        }
+        internal override IDiagramItemView CreateItemView(DiagramControlViewInfo viewInfo) {
+            return CreateView(viewInfo, Appearance);
         }
         internal void SetShapeGeometry(ShapeGeometry geometry) {
             shapeGeometry = geometry;

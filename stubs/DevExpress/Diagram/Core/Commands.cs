@@ -13,12 +13,13 @@ namespace DevExpress.Diagram.Core {
     }
 
     /// <summary>
-    /// The built-in commands (static) and, per diagram, the handlers that execute them. A handler
-    /// registered for a command replaces the previous one.
+    /// The built-in commands (static) and, per diagram, the handlers that execute them. Undo and
+    /// Redo start with handlers that undo and redo the diagram's last transaction; a handler
+    /// registered for a command replaces the previous one, which it receives as its base.
     /// </summary>
     public class DiagramCommandsBase {
-        static readonly DiagramCommandBase UndoCommand = new DiagramCommandBase("Undo");
-        static readonly DiagramCommandBase RedoCommand = new DiagramCommandBase("Redo");
+        internal static readonly DiagramCommandBase UndoCommand = new DiagramCommandBase("Undo");
+        internal static readonly DiagramCommandBase RedoCommand = new DiagramCommandBase("Redo");
 
         public static IReadOnlyDictionary<string, DiagramCommandBase> Commands { get; } = new Dictionary<string, DiagramCommandBase> {
             { UndoCommand.Name, UndoCommand },
@@ -26,11 +27,15 @@ namespace DevExpress.Diagram.Core {
         };
         public static IEnumerable<DiagramCommandBase> UndoRedoCommands { get; } = new[] { UndoCommand, RedoCommand };
 
+        readonly IDiagramControl diagram;
         readonly Action requerySuggested;
         readonly Dictionary<DiagramCommandBase, Handler> handlers = new Dictionary<DiagramCommandBase, Handler>();
 
-        internal DiagramCommandsBase(Action requerySuggested) {
+        internal DiagramCommandsBase(IDiagramControl diagram, UndoManager undoManager, Action requerySuggested) {
+            this.diagram = diagram;
             this.requerySuggested = requerySuggested;
+            RegisterHandlerCore(UndoCommand, (parameter, d, getArgs, baseHandler) => undoManager.Undo(), (parameter, d, baseCanExecute) => undoManager.CanUndo());
+            RegisterHandlerCore(RedoCommand, (parameter, d, getArgs, baseHandler) => undoManager.Redo(), (parameter, d, baseCanExecute) => undoManager.CanRedo());
         }
 
         /// <summary>Runs <paramref name="registerHandlers"/> against this registry; <paramref name="updateCommands"/> asks the diagram to re-query command states afterwards.</summary>
@@ -44,16 +49,39 @@ namespace DevExpress.Diagram.Core {
         /// diagram, baseCanExecute). The base delegates run the handler that was registered before.
         /// </summary>
         public void RegisterHandlerCore(DiagramCommandBase command, Action<object, IDiagramControl, Func<object>, Action> execute, Func<object, IDiagramControl, Func<bool>, bool> canExecute) {
-            handlers[command] = new Handler(execute, canExecute);
+            Handler previous;
+            handlers.TryGetValue(command, out previous);
+            handlers[command] = new Handler(execute, canExecute, previous);
+        }
+        /// <summary>Runs the command's handler when it can execute; false when it cannot (or has no handler).</summary>
+        internal bool Execute(DiagramCommandBase command, object parameter) {
+            Handler handler;
+            if(!handlers.TryGetValue(command, out handler) || !handler.CanExecuteWith(parameter, diagram))
+                return false;
+            handler.ExecuteWith(parameter, diagram);
+            requerySuggested();
+            return true;
         }
 
         sealed class Handler {
-            public Handler(Action<object, IDiagramControl, Func<object>, Action> execute, Func<object, IDiagramControl, Func<bool>, bool> canExecute) {
-                Execute = execute;
-                CanExecute = canExecute;
+            readonly Action<object, IDiagramControl, Func<object>, Action> execute;
+            readonly Func<object, IDiagramControl, Func<bool>, bool> canExecute;
+            readonly Handler baseHandler;
+
+            public Handler(Action<object, IDiagramControl, Func<object>, Action> execute, Func<object, IDiagramControl, Func<bool>, bool> canExecute, Handler baseHandler) {
+                this.execute = execute;
+                this.canExecute = canExecute;
+                this.baseHandler = baseHandler;
             }
-            public Action<object, IDiagramControl, Func<object>, Action> Execute { get; }
-            public Func<object, IDiagramControl, Func<bool>, bool> CanExecute { get; }
+            public bool CanExecuteWith(object parameter, IDiagramControl diagram) {
+                return canExecute(parameter, diagram, () => baseHandler != null && baseHandler.CanExecuteWith(parameter, diagram));
+            }
+            public void ExecuteWith(object parameter, IDiagramControl diagram) {
+                execute(parameter, diagram, () => parameter, () => {
+                    if(baseHandler != null)
+                        baseHandler.ExecuteWith(parameter, diagram);
+                });
+            }
         }
     }
 }

@@ -42,7 +42,12 @@ namespace DevExpress.Utils.Svg {
         };
         static readonly string[] ProgramOnlyProperties = { "Tag", "Brightness", "UsePalette", "XmlnsXlink", "ViewBox", "ReferencedElement" };
 
-        static void Write(XmlWriter writer, SvgElement element, ISvgPaletteProvider palette, bool withStyleSheets) {
+        /// <summary>
+        /// Writes the element and its children. For drawing (no style sheets) the opacity is folded
+        /// into the fill and stroke opacities of the drawn elements (inheritedOpacity carries the
+        /// ancestors' part), since the Svg package draws an opacity layer wrongly when scaled.
+        /// </summary>
+        static void Write(XmlWriter writer, SvgElement element, ISvgPaletteProvider palette, bool withStyleSheets, double inheritedOpacity = 1d) {
             if(element is SvgStyleElement && !withStyleSheets)
                 return;
             writer.WriteStartElement(element.TagName, SvgNamespace);
@@ -56,9 +61,19 @@ namespace DevExpress.Utils.Svg {
                 if(value != null)
                     writer.WriteAttributeString(p.Attribute, value);
             }
-            foreach(var p in NumberProperties)
-                if(element.Properties[p.Key] is double)
-                    writer.WriteAttributeString(p.Attribute, ((double)element.Properties[p.Key]).ToString("R", CultureInfo.InvariantCulture));
+            double opacity = inheritedOpacity * element.Opacity;
+            bool foldOpacity = !withStyleSheets && opacity < 1d && element.Elements.Count == 0;
+            foreach(var p in NumberProperties) {
+                object value = element.Properties[p.Key];
+                if(!withStyleSheets && p.Key == "Opacity")
+                    continue;
+                if(foldOpacity && p.Key == "FillOpacity")
+                    value = element.FillOpacity * opacity;
+                if(foldOpacity && p.Key == "StrokeOpacity")
+                    value = element.StrokeOpacity * opacity;
+                if(value is double)
+                    writer.WriteAttributeString(p.Attribute, ((double)value).ToString("R", CultureInfo.InvariantCulture));
+            }
             var root = element as SvgRoot;
             if(root != null && root.ViewBox != null)
                 writer.WriteAttributeString("viewBox", root.ViewBox.ToString());
@@ -82,7 +97,7 @@ namespace DevExpress.Utils.Svg {
             if(element.Content != null)
                 writer.WriteString(element.Content);
             foreach(var child in element.Elements)
-                Write(writer, child, palette, withStyleSheets);
+                Write(writer, child, palette, withStyleSheets, withStyleSheets ? 1d : opacity);
             writer.WriteEndElement();
         }
         /// <summary>

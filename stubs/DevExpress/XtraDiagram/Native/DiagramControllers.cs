@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraDiagram.Native controllers, written from this program's calls only; not the vendor's code.
 using System;
 using System.Drawing;
+using DevExpress.Diagram.Core.Shapes;
 
 namespace DevExpress.XtraDiagram.Native {
     /// <summary>Per-item state that is not part of the item's saved properties.</summary>
@@ -18,10 +19,18 @@ namespace DevExpress.XtraDiagram.Native {
     public class DiagramShapeController : DiagramItemController {
         public DiagramShapeController(DiagramShape shape) : base(shape) { }
 
-        /// <summary>Rebuilds the shape's geometry from its Shape at its current size.</summary>
+        /// <summary>
+        /// Rebuilds the shape's geometry from its Shape at its current size. The shape calls it
+        /// when its geometry is asked for after a change of Shape or size; <paramref name="force"/>
+        /// is true for a rebuild that a change of another property asks for.
+        /// </summary>
         public virtual void UpdateShape(bool force) {
             var shape = (DiagramShape)Item;
-            shape.SetShapeGeometry(shape.Shape == null ? null : shape.Shape.GetShape(shape.Width, shape.Height));
+            SetShapeGeometry(shape.Shape == null ? null : shape.Shape.GetShape(shape.Width, shape.Height));
+        }
+        /// <summary>Replaces the geometry the shape draws (and hands out as ShapeGeometry) until its Shape or size changes.</summary>
+        protected void SetShapeGeometry(ShapeGeometry geometry) {
+            ((DiagramShape)Item).SetShapeGeometry(geometry);
         }
     }
 

@@ -13,7 +13,9 @@ namespace DevExpress.XtraTreeList.Nodes {
         }
 
         public object Tag { get; set; }
-        internal TreeList TreeList { get; private set; }
+        public TreeList TreeList { get; private set; }
+        /// <summary>Whether the node's child rows show; the nodes here are all top-level and have none.</summary>
+        public bool Expanded { get; set; }
 
         public object GetValue(TreeListColumn column) {
             object value;
@@ -49,6 +51,9 @@ namespace DevExpress.XtraTreeList.Nodes {
         }
         internal void AddCore(TreeListNode node) {
             nodes.Add(node);
+        }
+        internal bool RemoveCore(TreeListNode node) {
+            return nodes.Remove(node);
         }
         /// <summary>Removes every node.</summary>
         public void Clear() {

@@ -35,6 +35,16 @@ namespace DevExpress.Diagram.Core.Native {
             redo();
             steps.Add(new KeyValuePair<Action, Action>(redo, undo));
         }
+        /// <summary>Reverts the steps, the last one first.</summary>
+        internal void Undo() {
+            for(int i = steps.Count - 1; i >= 0; i--)
+                steps[i].Value();
+        }
+        /// <summary>Applies the steps again, in their order.</summary>
+        internal void Redo() {
+            foreach(var step in steps)
+                step.Key();
+        }
     }
 
     public class TransactionWithContext {

@@ -36,21 +36,27 @@ namespace DevExpress.Diagram.Core.Shapes {
         public System.Windows.Rect GetBounds() {
             return bounds;
         }
-        /// <summary>A copy stretched by scale.Width horizontally and scale.Height vertically (bounds included).</summary>
+        /// <summary>
+        /// A copy stretched by scale.Width horizontally and scale.Height vertically, in the shape's
+        /// own frame: the top-left corner of the bounds moves to (0, 0), so the result's bounds
+        /// are (0, 0, width * scale.Width, height * scale.Height).
+        /// </summary>
         public ShapeGeometry Scale(System.Windows.Size scale) {
-            var scaledBounds = new System.Windows.Rect(bounds.X * scale.Width, bounds.Y * scale.Height, bounds.Width * scale.Width, bounds.Height * scale.Height);
+            var scaledBounds = new System.Windows.Rect(0, 0, bounds.Width * scale.Width, bounds.Height * scale.Height);
             using(var matrix = new Matrix()) {
                 matrix.Scale((float)scale.Width, (float)scale.Height);
+                // Prepended: the move to the origin comes first, then the stretch.
+                matrix.Translate((float)-bounds.X, (float)-bounds.Y);
                 if(!RenderElement.IsRight) {
                     var path = (GraphicsPath)RenderElement.Left.Clone();
                     path.Transform(matrix);
                     return new ShapeGeometry(Either.Left<GraphicsPath, SvgImage>(path), scaledBounds);
                 }
                 // The content is drawn through the matrix, and the view box (and the size, when
-                // the root states one) grows with it, so the image shows the whole scaled content.
+                // the root states one) follows it, so the image shows the whole scaled content.
                 var image = RenderElement.Right.SetTransform(matrix);
                 var root = image.Root;
-                root.ViewBox = new SvgViewBox { MinX = scaledBounds.X, MinY = scaledBounds.Y, Width = scaledBounds.Width, Height = scaledBounds.Height };
+                root.ViewBox = new SvgViewBox { MinX = 0, MinY = 0, Width = scaledBounds.Width, Height = scaledBounds.Height };
                 if(root.Width != null)
                     root.Width = new SvgUnit(root.Width.Value * scale.Width, root.Width.UnitType);
                 if(root.Height != null)

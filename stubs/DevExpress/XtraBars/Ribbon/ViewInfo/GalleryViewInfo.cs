@@ -23,7 +23,7 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo {
     /// kept across layouts while the item's image and size stay the same.
     /// </summary>
     public class BaseGalleryViewInfo {
-        const int ItemPadding = 4;
+        const int ItemPadding = 3;
         readonly List<GalleryItemGroupViewInfo> groups = new List<GalleryItemGroupViewInfo>();
         readonly RibbonHitInfo hitInfo = new RibbonHitInfo();
         readonly Dictionary<GalleryItem, RenderedImage> renderedImages = new Dictionary<GalleryItem, RenderedImage>();
