@@ -76,5 +76,27 @@ namespace SvgIconBuilder.Tests {
                 Assert.False(previewButton.Enabled);
             }
         }
+    
+        [Fact]
+        public void ADropOnTheSurfacePutsABadgeInTheQuadrantUnderThePointer() {
+            using(var form = new MainForm()) {
+                form.Show();
+                Application.DoEvents();
+                var surface = All(form).OfType<SvgIconBuilderFrame>().Single().SvgIconSurface;
+                SvgImage icon;
+                using(var stream = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(SvgTestData.Icon)))
+                    icon = SvgImage.FromStream(stream);
+                IconArea? area;
+                Assert.Null(surface.GetDragIconPreviewRect(icon, false, Point.Empty, out area));
+                surface.IconService.AddIcon(icon, true);
+                var viewport = surface.ViewInfo.LogicalRectToDisplayRect(surface.ViewPort);
+                var topRight = Point.Round(new PointF(viewport.Right - viewport.Width / 4, viewport.Top + viewport.Height / 4));
+                var preview = surface.GetDragIconPreviewRect(icon, false, topRight, out area);
+                Assert.Equal(IconArea.TopRight, area);
+                Assert.True(preview.Value.Contains(topRight));
+                surface.IconService.AddIcon(icon, area.Value);
+                Assert.NotNull(surface.IconService.GetIconContainerByArea(IconArea.TopRight));
+            }
+        }
     }
 }

@@ -69,7 +69,8 @@ namespace DevExpress.XtraLayout {
         /// <summary>
         /// Moves the item next to target, into target's group: Left puts it where target was and
         /// shifts target (and what lies right of it on its row) right; Bottom puts it under target
-        /// with target's width.
+        /// with target's width. In a table group the item only joins the group: its
+        /// OptionsTableLayoutItem places it there.
         /// </summary>
         public void Move(BaseLayoutItem target, InsertType insertType, MoveType moveType = MoveType.Outside) {
             if(target == null || target == this || target.Parent == null)
@@ -77,13 +78,13 @@ namespace DevExpress.XtraLayout {
             CloseGap();
             Parent?.RemoveItem(this);
             LayoutControlGroup group = target.Parent;
-            if(insertType == InsertType.Left) {
+            if(group.LayoutMode != LayoutMode.Table && insertType == InsertType.Left) {
                 Point location = target.Location;
                 foreach(BaseLayoutItem item in group.Items.Where(i => i.Location.Y == location.Y && i.Location.X >= location.X))
                     item.Location = new Point(item.Location.X + Size.Width, item.Location.Y);
                 Location = location;
             }
-            else {
+            else if(group.LayoutMode != LayoutMode.Table) {
                 foreach(BaseLayoutItem item in group.Items.Where(i => i.Location.Y >= target.Bounds.Bottom))
                     item.Location = new Point(item.Location.X, item.Location.Y + Size.Height);
                 Location = new Point(target.Location.X, target.Bounds.Bottom);
@@ -131,9 +132,12 @@ namespace DevExpress.XtraLayout {
             get { return control; }
             set {
                 control = value;
+                NaturalControlSize = value != null ? value.Size : Size.Empty;
                 Owner?.PerformLayout();
             }
         }
+        /// <summary>The control's size when the item got it: what the control needs unless its content says more.</summary>
+        internal Size NaturalControlSize { get; private set; }
         public bool ContentVisible {
             get { return contentVisible; }
             set {

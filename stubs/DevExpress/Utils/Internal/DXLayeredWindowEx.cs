@@ -1,80 +1,106 @@
 // Stand-in for DevExpress.Utils.Internal layered windows, written from this program's calls only; not the vendor's code.
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Windows.Forms;
 using DevExpress.Utils.Drawing;
 
 namespace DevExpress.Utils.Internal {
     /// <summary>
-    /// A borderless window laid over another window, painted by DrawCore. Its background colour is
-    /// its transparency key, so only what DrawCore paints shows.
+    /// A layer over a window, painted by DrawCore, that lets the mouse and drag and drop through.
+    /// Without a compositing window manager an X11 window can be neither see-through nor passed
+    /// through, so the layer is drawn onto the owner window's control under it instead of into a
+    /// window of its own: the control is repainted first, then the layer's picture goes on top.
     /// </summary>
     public class DXLayeredWindowEx : IDisposable {
-        static readonly Color TransparentKey = Color.FromArgb(255, 0, 255);
-        OverlayForm form;
-        Size size;
+        Form owner;
+        Control paintedControl;
+        Point location;
+        bool visible;
 
-        public bool IsCreated { get { return form != null && !form.IsDisposed; } }
-        public bool IsVisible { get { return IsCreated && form.Visible; } }
-        public Size Size {
-            get { return size; }
-            set {
-                size = value;
-                if(IsCreated) form.Size = value;
-            }
-        }
-        public Rectangle Bounds { get { return IsCreated ? form.Bounds : new Rectangle(Point.Empty, size); } }
+        public bool IsCreated { get { return owner != null && !owner.IsDisposed; } }
+        public bool IsVisible { get { return IsCreated && visible; } }
+        public Size Size { get; set; }
+        public Rectangle Bounds { get { return new Rectangle(location, Size); } }
 
-        /// <summary>Creates the window as an owned window of the given form.</summary>
+        /// <summary>Lays the layer over the given form.</summary>
         public void Create(Form owner) {
-            if(IsCreated)
-                return;
-            form = new OverlayForm(this) { Owner = owner, Size = size };
+            this.owner = owner;
         }
-        /// <summary>Shows the window at a screen location, without activating it.</summary>
+        /// <summary>Shows the layer at a screen location.</summary>
         public void Show(Point location) {
             if(!IsCreated)
                 return;
-            form.Location = location;
-            form.Size = size;
-            if(!form.Visible)
-                form.Show(form.Owner);
+            this.location = location;
+            visible = true;
         }
         public void Hide() {
-            if(IsCreated)
-                form.Hide();
+            visible = false;
+            Restore();
         }
+        /// <summary>Draws the layer again over the control under it.</summary>
         public void Invalidate() {
-            if(IsCreated)
-                form.Invalidate();
+            if(!IsVisible || Size.Width <= 0 || Size.Height <= 0)
+                return;
+            using(var picture = new Bitmap(Size.Width, Size.Height, PixelFormat.Format32bppArgb)) {
+                using(var graphics = Graphics.FromImage(picture)) {
+                    graphics.Clear(Color.Transparent);
+                    using(var cache = new GraphicsCache(graphics))
+                        DrawCore(cache);
+                }
+                Rectangle painted = GetPaintedBounds(picture);
+                Control control = painted.IsEmpty ? null : FindControl(new Point(location.X + painted.X + painted.Width / 2, location.Y + painted.Y + painted.Height / 2));
+                if(control != paintedControl)
+                    Restore();
+                paintedControl = control;
+                if(control == null)
+                    return;
+                control.Refresh();
+                Point origin = control.PointToScreen(Point.Empty);
+                using(var graphics = control.CreateGraphics())
+                    graphics.DrawImageUnscaled(picture, location.X - origin.X, location.Y - origin.Y);
+            }
         }
         protected virtual void DrawCore(GraphicsCache cache) {
         }
         public virtual void Dispose() {
-            if(form != null) {
-                form.Dispose();
-                form = null;
-            }
+            Hide();
+            owner = null;
         }
 
-        sealed class OverlayForm : Form {
-            readonly DXLayeredWindowEx owner;
-
-            public OverlayForm(DXLayeredWindowEx owner) {
-                this.owner = owner;
-                FormBorderStyle = FormBorderStyle.None;
-                ShowInTaskbar = false;
-                StartPosition = FormStartPosition.Manual;
-                BackColor = TransparentKey;
-                TransparencyKey = TransparentKey;
-                DoubleBuffered = true;
+        void Restore() {
+            if(paintedControl != null && !paintedControl.IsDisposed)
+                paintedControl.Invalidate();
+            paintedControl = null;
+        }
+        /// <summary>The deepest visible control of the owner under the screen point.</summary>
+        Control FindControl(Point screenPoint) {
+            Control found = null;
+            for(Control control = owner; control != null; control = control.GetChildAtPoint(control.PointToClient(screenPoint), GetChildAtPointSkip.Invisible))
+                found = control;
+            return found;
+        }
+        static Rectangle GetPaintedBounds(Bitmap picture) {
+            int left = picture.Width, top = picture.Height, right = -1, bottom = -1;
+            var data = picture.LockBits(new Rectangle(Point.Empty, picture.Size), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+            try {
+                var row = new int[picture.Width];
+                for(int y = 0; y < picture.Height; y++) {
+                    System.Runtime.InteropServices.Marshal.Copy(data.Scan0 + y * data.Stride, row, 0, picture.Width);
+                    for(int x = 0; x < picture.Width; x++) {
+                        if((row[x] >> 24) == 0)
+                            continue;
+                        left = Math.Min(left, x);
+                        right = Math.Max(right, x);
+                        top = Math.Min(top, y);
+                        bottom = y;
+                    }
+                }
             }
-            protected override bool ShowWithoutActivation { get { return true; } }
-            protected override void OnPaint(PaintEventArgs e) {
-                base.OnPaint(e);
-                using(var cache = new GraphicsCache(e.Graphics))
-                    owner.DrawCore(cache);
+            finally {
+                picture.UnlockBits(data);
             }
+            return right < 0 ? Rectangle.Empty : Rectangle.FromLTRB(left, top, right + 1, bottom + 1);
         }
     }
 }

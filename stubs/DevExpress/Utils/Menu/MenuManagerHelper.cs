@@ -22,7 +22,7 @@ namespace DevExpress.Utils.Menu {
         }
     }
 
-    /// <summary>Shows the menu as a WinForms ContextMenuStrip built from its visible items.</summary>
+    /// <summary>Shows the menu as a WinForms ContextMenuStrip built from its visible items (SVG images drawn at their SvgImageSize).</summary>
     sealed class ToolStripMenuManager : IDXMenuManager {
         static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, ToolStripMenuManager> managers =
             new System.Runtime.CompilerServices.ConditionalWeakTable<object, ToolStripMenuManager>();
@@ -42,7 +42,7 @@ namespace DevExpress.Utils.Menu {
                     continue;
                 if(item.BeginGroup && strip.Items.Count > 0)
                     strip.Items.Add(new ToolStripSeparator());
-                var stripItem = new ToolStripMenuItem(item.Caption, item.ImageOptions.Image);
+                var stripItem = new ToolStripMenuItem(item.Caption, item.ImageOptions.GetSvgOrImageUriImage((DevExpress.Utils.Design.ISvgPaletteProvider)null, null, -1));
                 DXMenuCheckItem checkItem = item as DXMenuCheckItem;
                 if(checkItem != null)
                     stripItem.Checked = checkItem.Checked;

@@ -5,6 +5,17 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraBars.Ribbon {
     public class GalleryItemImageOptions : ImageOptions {
+        internal GalleryItem Owner { get; set; }
+        /// <summary>A new image repaints the item in its gallery.</summary>
+        public new DevExpress.Utils.Svg.SvgImage SvgImage {
+            get { return base.SvgImage; }
+            set {
+                if(base.SvgImage == value)
+                    return;
+                base.SvgImage = value;
+                Owner?.OnImageChanged();
+            }
+        }
     }
 
     /// <summary>
@@ -16,7 +27,7 @@ namespace DevExpress.XtraBars.Ribbon {
         bool visible = true;
 
         public GalleryItem() {
-            ImageOptions = new GalleryItemImageOptions();
+            ImageOptions = new GalleryItemImageOptions { Owner = this };
         }
         public GalleryItem(GalleryItem source) : this() {
             Assign(source);
@@ -107,6 +118,9 @@ namespace DevExpress.XtraBars.Ribbon {
             HoverImageIndex = source.HoverImageIndex;
             visible = source.visible;
             checkedCore = source.checkedCore;
+        }
+        internal void OnImageChanged() {
+            OnPropertiesChanged(nameof(ImageOptions), false);
         }
         protected void OnPropertiesChanged(string propName) {
             OnPropertiesChanged(propName, true);
