@@ -545,7 +545,7 @@ namespace SvgIconBuilder.Components {
                     // asked for one first; cancelling that dialog also cancels the reset.
                     if(FileName == TempIconName)
                         result = ShowSaveFileDialog();
-                    if(result == DialogResult.OK)
+                    if(result == DialogResult.OK || result == DialogResult.Yes)
                         SaveIconCore();
                 }
             }

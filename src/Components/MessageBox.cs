@@ -414,7 +414,7 @@ namespace SvgIconBuilder.Components
 
 		protected override bool ProcessDialogKey(Keys keyData)
 		{
-			var systemButtons = new[] { cancelSimpleButton, yesSimpleButton, noSimpleButton }.Where(b => b.Visible);
+			var systemButtons = new[] { noSimpleButton, cancelSimpleButton, yesSimpleButton }.Where(b => b.Visible);
 
 			if (keyData == Keys.Enter)
 			{

@@ -60,6 +60,8 @@ namespace SvgIconBuilder.Tests {
             Assert.Equal(new RectangleF(2, 4, 6, 8), bitmap.Elements[0].GetPath(1d).GetBounds());
             Assert.Null(bitmap.Elements[0].GetPen(1d));
             Assert.True(new SvgBitmap(SvgTestData.Parse("<svg xmlns='http://www.w3.org/2000/svg' viewBox='0 0 8 8'><g/></svg>")).GetBounds(true).IsEmpty);
+            var line = SvgTestData.Parse("<svg xmlns='http://www.w3.org/2000/svg' viewBox='0 0 32 32'><line x1='20' y1='6' x2='28' y2='6' stroke='#00FF00' stroke-width='2'/></svg>");
+            Assert.Equal(new RectangleF(20, 5, 8, 2), new SvgBitmap(line).GetBounds(true));
         }
     }
 }

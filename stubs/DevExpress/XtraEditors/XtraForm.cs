@@ -9,16 +9,24 @@ namespace DevExpress.XtraEditors {
     /// <summary>
     /// A Form with a look and feel, a caption appearance, a caption that may hold HTML tags, and a
     /// border painter made by CreateFormBorderPainter. The painter draws the caption (its image and
-    /// buttons) in a band at the top of the client area and takes the mouse there.
+    /// buttons) in a band at the top of the client area and takes the mouse there; a borderless
+    /// form has no caption.
     /// </summary>
     public class XtraForm : Form {
         public XtraForm() {
             SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint, true);
             Padding = new Padding(0, FormPainter.CaptionHeight, 0, 0);
         }
+        bool HasCaption { get { return FormBorderStyle != FormBorderStyle.None; } }
+        protected override void OnLoad(System.EventArgs e) {
+            if(!HasCaption)
+                Padding = new Padding(0);
+            base.OnLoad(e);
+        }
         protected override void OnPaint(PaintEventArgs e) {
             base.OnPaint(e);
-            FormPainter.Draw(e.Graphics);
+            if(HasCaption)
+                FormPainter.Draw(e.Graphics);
         }
         protected override void OnMouseDown(MouseEventArgs e) {
             FormPainter.OnMouseDown(e);

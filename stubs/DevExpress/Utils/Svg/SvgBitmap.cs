@@ -67,10 +67,7 @@ namespace DevExpress.Utils.Svg {
                     var path = wrapper.GetPath(1d);
                     if(path.PointCount == 0)
                         continue;
-                    var bounds = path.GetBounds();
-                    if(wrapper.HasStroke)
-                        bounds.Inflate((float)wrapper.Element.StrokeWidth / 2, (float)wrapper.Element.StrokeWidth / 2);
-                    var corners = new[] { bounds.Location, new PointF(bounds.Right, bounds.Top), new PointF(bounds.Right, bounds.Bottom), new PointF(bounds.Left, bounds.Bottom) };
+                    var corners = GetDrawnCorners(wrapper, path);
                     using(var matrix = wrapper.Transform.Clone()) {
                         if(withViewBoxTransform)
                             matrix.Multiply(viewBoxTransform, MatrixOrder.Append);
@@ -82,6 +79,27 @@ namespace DevExpress.Utils.Svg {
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// The corners of what an element draws in its own coordinates: its geometry grown by half
+        /// the stroke; a line grows across itself, and along itself only with round or square caps.
+        /// </summary>
+        static PointF[] GetDrawnCorners(SvgElementWrapper wrapper, GraphicsPath path) {
+            float half = wrapper.HasStroke ? (float)wrapper.Element.StrokeWidth / 2 : 0f;
+            if(wrapper.Element.TagName == "line" && path.PointCount == 2) {
+                PointF a = path.PathPoints[0], b = path.PathPoints[1];
+                float dx = b.X - a.X, dy = b.Y - a.Y, length = (float)Math.Sqrt(dx * dx + dy * dy);
+                if(length > 0) {
+                    float nx = -dy / length * half, ny = dx / length * half;
+                    float cap = wrapper.Element.StrokeLineCap == "round" || wrapper.Element.StrokeLineCap == "square" ? half / length : 0f;
+                    float ex = dx * cap, ey = dy * cap;
+                    return new[] { new PointF(a.X - ex + nx, a.Y - ey + ny), new PointF(b.X + ex + nx, b.Y + ey + ny), new PointF(b.X + ex - nx, b.Y + ey - ny), new PointF(a.X - ex - nx, a.Y - ey - ny) };
+                }
+            }
+            var bounds = path.GetBounds();
+            bounds.Inflate(half, half);
+            return new[] { bounds.Location, new PointF(bounds.Right, bounds.Top), new PointF(bounds.Right, bounds.Bottom), new PointF(bounds.Left, bounds.Bottom) };
         }
 
         /// <summary>Draws the image at its own size times the scale.</summary>
@@ -153,6 +171,13 @@ namespace DevExpress.Utils.Svg {
             return scaled;
         }
         GraphicsPath BuildPath() {
+            if(Element.TagName == "line") {
+                // The Svg package builds no path for a line without its stroke; the line is its two ends.
+                Func<string, float> coordinate = name => Element.Properties[name] is string ? (float)SvgElement.ParseNumber((string)Element.Properties[name]) : 0f;
+                var line = new GraphicsPath();
+                line.AddLine(coordinate("x1"), coordinate("y1"), coordinate("x2"), coordinate("y2"));
+                return line;
+            }
             // No stroke width: the Svg package widens some shapes by half of it when it builds their paths.
             var geometry = new SvgElement(Element.TagName) { FillRule = Element.FillRule, StrokeWidth = 0 };
             foreach(string key in Element.Properties.Keys.OfType<string>().Where(k => !PresentationKeys.Contains(k)))
