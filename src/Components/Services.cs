@@ -4,11 +4,13 @@ using System.Collections.Generic;
 namespace SvgIconBuilder.Components {
     /// <summary>
     /// Service locator: each window selects its own ApplicationServiceContext, and services are
-    /// registered in and resolved from the context selected at the time of the call.
+    /// registered in and resolved from the live context selected last. Unregistering goes to the
+    /// context selected last even when it is disposed, so a window torn down after its context
+    /// never reaches another window's services.
     /// </summary>
     public static class Services {
         public static void RegisterService<TService, TOwner>(TOwner owner) where TService : class, IService<TOwner>, new() {
-            var context = ApplicationServiceContext.Current;
+            var context = ApplicationServiceContext.Live;
             if(context == null)
                 return;
             var service = new TService();
@@ -16,7 +18,7 @@ namespace SvgIconBuilder.Components {
             service.Initialize(owner);
         }
         public static T GetService<T>() where T : class {
-            var context = ApplicationServiceContext.Current;
+            var context = ApplicationServiceContext.Live;
             return context == null ? null : context.Get(typeof(T)) as T;
         }
         public static void UnregisterService<T>() where T : class {
@@ -25,19 +27,28 @@ namespace SvgIconBuilder.Components {
     }
 
     /// <summary>
-    /// Holds the services of one window. Select makes it current; Dispose disposes its services and
-    /// gives the current role back to the context that was selected before it.
+    /// Holds the services of one window. Select makes it current; Dispose disposes its services, and
+    /// from then on services resolve from the live context that was selected before it.
     /// </summary>
     public class ApplicationServiceContext : IDisposable {
         readonly Dictionary<Type, IService> services = new Dictionary<Type, IService>();
         ApplicationServiceContext previous;
+        bool disposed;
 
         internal static ApplicationServiceContext Current { get; private set; }
+        internal static ApplicationServiceContext Live {
+            get {
+                var context = Current;
+                while(context != null && context.disposed)
+                    context = context.previous;
+                return context;
+            }
+        }
 
         public void Select() {
             if(Current == this)
                 return;
-            previous = Current;
+            previous = Live;
             Current = this;
         }
         internal void Add(Type type, IService service) {
@@ -58,8 +69,7 @@ namespace SvgIconBuilder.Components {
         public void Dispose() {
             foreach(var type in new List<Type>(services.Keys))
                 Remove(type);
-            if(Current == this)
-                Current = previous;
+            disposed = true;
         }
     }
 }
