@@ -36,6 +36,9 @@ namespace SvgIconBuilder.Components {
             set {
                 if(checkedCore == value)
                     return;
+                // The checked button of a group stays checked until another button of the group is checked.
+                if(!value && GroupIndex > 0 && ButtonPanel != null && !ButtonPanel.OfType<FormCaptionCustomButtonInfo>().Any(i => i.Owner != this && i.Owner.GroupIndex == GroupIndex && i.Owner.Checked))
+                    return;
                 checkedCore = value;
                 if(value && GroupIndex > 0 && ButtonPanel != null) {
                     foreach(var other in ButtonPanel.OfType<FormCaptionCustomButtonInfo>().Select(i => i.Owner))

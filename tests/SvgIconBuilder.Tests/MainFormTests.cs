@@ -55,6 +55,8 @@ namespace SvgIconBuilder.Tests {
                 var previewButton = form.CustomHeaderButtons.First(b => Equals(b.Tag, "previewButton"));
 
                 ClickHeaderButton(form, "settingsButton");
+                ClickHeaderButton(form, "settingsButton");
+                ClickHeaderButton(form, "previewButton");
                 Assert.Same(pages[2], frame.SelectedPage);
                 Assert.Equal(new[] { false, false, true, false }, form.CustomHeaderButtons.Select(b => b.Checked));
                 Assert.False(previewButton.Enabled);

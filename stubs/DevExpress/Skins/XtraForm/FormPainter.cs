@@ -185,6 +185,8 @@ namespace DevExpress.Skins.XtraForm {
         }
         public virtual bool OnMouseDown(MouseEventArgs e) {
             pressedButton = Buttons.GetButton(e, this);
+            if(pressedButton != null && CalcButtonState(pressedButton) == ObjectState.Disabled)
+                pressedButton = null;
             if(pressedButton != null)
                 RedrawButtons();
             return pressedButton != null;
