@@ -30,6 +30,7 @@ namespace SvgIconBuilder.Frames {
         private DevExpress.XtraEditors.SimpleButton exportToPngButton;
         internal SvgIconGalleryControl iconGallery;
         private DevExpress.XtraEditors.CheckButton checkButton1;
+        private DevExpress.XtraEditors.SimpleButton magnifierButton;
         internal SvgIconGalleryControl actionIconGallery;
         protected SvgColorGalleryControl colorsGallery;
         private DevExpress.Utils.SvgImageCollection svgImageCollection1;
@@ -61,6 +62,7 @@ namespace SvgIconBuilder.Frames {
             this.colorsGalleryClient = new DevExpress.XtraBars.Ribbon.GalleryControlClient();
             this.panelControl1 = new DevExpress.XtraEditors.PanelControl();
             this.checkButton1 = new DevExpress.XtraEditors.CheckButton();
+            this.magnifierButton = new DevExpress.XtraEditors.SimpleButton();
             this.iconLivePreview = new SvgIconBuilder.Components.SvgPreviewPictureEdit();
             this.shiftTopButton = new DevExpress.XtraEditors.SimpleButton();
             this.shiftBottomButton = new DevExpress.XtraEditors.SimpleButton();
@@ -207,6 +209,7 @@ namespace SvgIconBuilder.Frames {
             // panelControl1
             // 
             this.panelControl1.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            this.panelControl1.Controls.Add(this.magnifierButton);
             this.panelControl1.Controls.Add(this.checkButton1);
             this.panelControl1.Controls.Add(this.iconLivePreview);
             this.panelControl1.Controls.Add(this.shiftTopButton);
@@ -230,6 +233,15 @@ namespace SvgIconBuilder.Frames {
             this.checkButton1.Name = "checkButton1";
             this.checkButton1.ShowFocusRectangle = DevExpress.Utils.DefaultBoolean.False;
             this.checkButton1.Tag = "ToggleSnapToGridModeCommand";
+            // 
+            // magnifierButton
+            // 
+            this.magnifierButton.AllowFocus = false;
+            resources.ApplyResources(this.magnifierButton, "magnifierButton");
+            this.magnifierButton.ImageOptions.Location = DevExpress.XtraEditors.ImageLocation.TopCenter;
+            this.magnifierButton.ImageOptions.SvgImage = SvgIconBuilder.Properties.Resources.Magnifier;
+            this.magnifierButton.Name = "magnifierButton";
+            this.magnifierButton.Tag = "ShowMagnifierCommand";
             // 
             // iconLivePreview
             // 
