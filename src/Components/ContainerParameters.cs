@@ -129,17 +129,6 @@ namespace SvgIconBuilder.Components {
 
             var dialogOwner = surface.FindForm();
 
-            // The confirmation text takes IconName when the dialogs are initialized, so it shows
-            // the name current at that moment.
-            DialogService
-                .Init<ActionChoiceDialog>(confirmationDialogId)
-                .With(
-                    string.Format(Localizer.GetString(StringId.ConfirmationDialogText), IconName),
-                    dialogOwner,
-                    MessageBoxButtons.YesNoCancel,
-                    new[] { Localizer.GetString(StringId.ConfirmationDialogSaveButtonText) },
-                    MessageBoxDefaultButton.Button1);
-            
             DialogService
                 .Init<ActionChoiceDialog>(exportCompletionDialogId)
                 .With(
@@ -539,6 +528,16 @@ namespace SvgIconBuilder.Components {
         public bool Reset(bool showConfirmDialog = false) {
             DialogResult result = DialogResult.None;
             if(IconLayoutChanged && showConfirmDialog) {
+                // The confirmation text takes IconName each time the dialog is shown, so it names
+                // the icon's current name.
+                var confirmationDialog = DialogService.Init<ActionChoiceDialog>(confirmationDialogId);
+                confirmationDialog.Reset();
+                confirmationDialog.With(
+                    string.Format(Localizer.GetString(StringId.ConfirmationDialogText), IconName),
+                    surface.FindForm(),
+                    MessageBoxButtons.YesNoCancel,
+                    new[] { Localizer.GetString(StringId.ConfirmationDialogSaveButtonText) },
+                    MessageBoxDefaultButton.Button1);
                 result = DialogService.Show(confirmationDialogId);
                 if(result == DialogResult.Yes) {
                     // An icon still named with the temporary name has no path yet, so the user is
@@ -573,7 +572,8 @@ namespace SvgIconBuilder.Components {
                 var iconImageSize = new Size((int)(iconImage.Width + 0.5), (int)(iconImage.Height + 0.5));
                 iconImage.Save(Path.Combine(FileName, String.Format("{0}_{1}x{2}.svg", Path.GetFileName(FileName), iconImageSize.Width, iconImageSize.Height)));
             } else {
-                var iconImage = CreateIcon();
+                // A single file is the icon at the size chosen in the size dialog.
+                var iconImage = CreateIcon(DialogService.Query<ActionChoiceDialog>(requestIconSizesDialogId).GetClientControl<IconSizeSelectionDialogControl>().SelectedIconSizes == IconSizes.Original);
                 iconImage.Save(FileName);
             }
         }

@@ -260,6 +260,15 @@ namespace SvgIconBuilder.Tests {
                 Assert.True(Differences(composed, first) <= 2);
                 Assert.True(Differences(composed, second) <= 6);
             }
+
+            // "Source Size" alone writes one file at the source size.
+            var dialogId = typeof(SvgIconManagementService).GetField("requestIconSizesDialogId", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Service);
+            var sizes = Service.DialogService.Query<ActionChoiceDialog>(dialogId).GetClientControl<IconSizeSelectionDialogControl>();
+            MainFormTests.All(sizes).OfType<RadioButton>().Single(x => x.Text.StartsWith("Source Size")).Checked = true;
+            Service.FileName = Path.Combine(folder, "source.svg");
+            Service.SaveIcon();
+            var single = SvgImage.FromFile(Service.FileName);
+            Assert.Equal(new SizeF(64, 64), new SizeF(single.Width, single.Height));
         }
 
         [Fact]
@@ -271,7 +280,10 @@ namespace SvgIconBuilder.Tests {
             Assert.Single(surface.Items);
 
             Service.FileName = Path.Combine(folder, "kept.svg");
-            AnswerNextDialog<MessageBox>(box => ClickButton(box, DialogResult.Yes));
+            AnswerNextDialog<MessageBox>(box => {
+                Assert.Contains(MainFormTests.All(box), x => x.Text.Contains("kept.svg"));
+                ClickButton(box, DialogResult.Yes);
+            });
             Click(ResetCommandId);
             Assert.Empty(surface.Items);
             Assert.True(File.Exists(Path.Combine(folder, "kept.svg")));
