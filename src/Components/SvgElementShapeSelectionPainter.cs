@@ -27,25 +27,25 @@ namespace SvgIconBuilder.Components
                     "blue",
                     "green"
                 },
-                new Tuple<string, float, float>("White", 0.30f, 0.1f)
+                new Tuple<string, float, float>("white", 0.30f, 0.1f)
             },
             {
                 new List<string>{
                     "yellow"
                 },
-                new Tuple<string, float, float>("White", 0.60f, 0.15f)
+                new Tuple<string, float, float>("white", 0.60f, 0.15f)
             },
             {
                 new List<string>{
                     "white"
                 },
-                new Tuple<string, float, float>("Black", 0.15f, 0.05f)
+                new Tuple<string, float, float>("black", 0.15f, 0.05f)
             },
             {
                 new List<string>{
                     "black"
                 },
-                new Tuple<string, float, float>("White", 0.25f, 0.05f)
+                new Tuple<string, float, float>("white", 0.25f, 0.05f)
             }
         };
         /// <summary>

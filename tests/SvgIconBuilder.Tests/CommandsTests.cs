@@ -291,6 +291,19 @@ namespace SvgIconBuilder.Tests {
         }
 
         [Fact]
+        public void ClosingWithUnsavedChangesAsksFirstCancelKeepsTheWindowAndNoClosesIt() {
+            Service.AddIcon(SvgTestData.Parse(Icon), true);
+            AnswerNextDialog<MessageBox>(box => ClickButton(box, DialogResult.Cancel));
+            form.Close();
+            Assert.True(form.Visible);
+            Assert.Single(surface.Items);
+
+            AnswerNextDialog<MessageBox>(box => ClickButton(box, DialogResult.No));
+            form.Close();
+            Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
         public void ExportWritesTheIconAtFourSizesIntoAFolderNamedAfterIt() {
             Service.AddIcon(SvgTestData.Parse(Icon), true);
             // The folder the user would pick in the folder browser.

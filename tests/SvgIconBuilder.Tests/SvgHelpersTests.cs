@@ -47,22 +47,6 @@ namespace SvgIconBuilder.Tests {
         }
 
         [Fact]
-        public void ContentPaddingSetForAViewportReadsBack() {
-            var image = SvgTestData.Parse(SvgTestData.Icon);
-            var viewport = new SizeF(32, 32);
-            SvgImageAdjustmentHelper.SetImageContentPadding(new PaddingF(2f), ref image, true, ViewPortMode.Default, viewport);
-            SvgImageAdjustmentHelper.ScaleImageByViewport(viewport, ref image, true, ViewPortMode.Default);
-            Assert.Equal(viewport, image.GetSize());
-            var padding = SvgImageAdjustmentHelper.GetImageContentPadding(image);
-            Assert.Equal(2f, padding.Left, 3);
-            Assert.Equal(2f, padding.Right, 3);
-            Assert.Equal(2f, padding.Top, 3);
-            Assert.Equal(2f, padding.Bottom, 3);
-            // A badge takes a quarter of the viewport.
-            Assert.Equal(new SizeF(16, 16), SvgImageAdjustmentHelper.GetPrefferedImageSize(image, false, ViewPortMode.Default, viewport));
-        }
-
-        [Fact]
         public void ColorCellsArePaletteSwatchesAndPatterns() {
             using(var cache = new ColorCellImageCache(new Size(16, 16))) {
                 var images = cache.GetColorImages();

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.Utils.Menu menu managers, written from this program's calls only; not the vendor's code.
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 
@@ -36,6 +37,9 @@ namespace DevExpress.Utils.Menu {
         public void ShowPopupMenu(DXPopupMenu menu, Control control, Point location) {
             menu.RaiseBeforePopup();
             strip?.Dispose();
+            strip = null;
+            if(!menu.Items.Cast<DXMenuItem>().Any(item => item.Visible))
+                return;
             strip = new ContextMenuStrip();
             foreach(DXMenuItem item in menu.Items) {
                 if(!item.Visible)

@@ -1,4 +1,5 @@
 // Stand-in for DevExpress.Utils.Svg palettes, written from this program's calls only; not the vendor's code.
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -28,9 +29,9 @@ namespace DevExpress.Utils.Svg {
         }
         public List<SvgColor> Colors { get; private set; }
 
-        /// <summary>The colour of the named style, else the default colour given as HTML text (empty text gives Color.Empty).</summary>
+        /// <summary>The colour of the named style (names compared ignoring case), else the default colour given as HTML text (empty text gives Color.Empty).</summary>
         public Color GetColorByStyleName(string styleName, string defaultColor) {
-            var color = Colors.FirstOrDefault(c => c.Name == styleName);
+            var color = Colors.FirstOrDefault(c => string.Equals(c.Name, styleName, StringComparison.OrdinalIgnoreCase));
             if(color != null)
                 return color.Value;
             return string.IsNullOrEmpty(defaultColor) ? Color.Empty : ColorTranslator.FromHtml(defaultColor);

@@ -16,6 +16,15 @@ namespace DevExpress.XtraBars.Ribbon {
                 Owner?.OnImageChanged();
             }
         }
+        public new Image Image {
+            get { return base.Image; }
+            set {
+                if(base.Image == value)
+                    return;
+                base.Image = value;
+                Owner?.OnImageChanged();
+            }
+        }
     }
 
     /// <summary>
