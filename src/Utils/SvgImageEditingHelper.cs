@@ -224,15 +224,16 @@ namespace SvgIconBuilder.Utils {
             var elementPen = targetElement.GetPen(1d);
 
             if(elementPen != null && pathKind == SvgElementPathKind.OutlinePath) {
-                var unwidenedPoints = elementPath.PathPoints;
+                var unwidenedPath = (GraphicsPath)elementPath.Clone();
                 using(var matrix = new Matrix()) {
                     // Widening turns the stroke into a fillable outline using flatness 0.01,
                     // before the path is mapped to image coordinates.
                     elementPath.Widen(elementPen, matrix, 0.01f);
                 }
-                // libgdiplus (Mono) does not implement Widen and leaves the path as it was.
-                if(elementPath.PathPoints.SequenceEqual(unwidenedPoints))
-                    elementPath = WidenStroke(elementPath, elementPen.Width);
+                // libgdiplus (Mono) does not implement Widen: it leaves the path as it was or, for a
+                // curve, flattens it, so the path covers no more than before.
+                if(elementPath.GetBounds() == unwidenedPath.GetBounds())
+                    elementPath = WidenStroke(unwidenedPath, elementPen.Width);
             }
 
             var matrixFromDrawingToImage = SvgElementHelper.GetElementTransform(image.Root).ToWinMatrix();

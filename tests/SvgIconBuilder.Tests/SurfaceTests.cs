@@ -12,12 +12,12 @@ using Xunit;
 namespace SvgIconBuilder.Tests {
     public class SurfaceTests {
         /// <summary>
-        /// Three drawn leaves (one in a group) and one that draws nothing; the drawn content spans
+        /// Three drawn leaves (one in a group, a ring: a stroked circle) and one that draws nothing; the drawn content spans
         /// 2..30 on both axes, so the default 2-unit margin keeps every part where it is.
         /// </summary>
         const string Icon = @"<svg xmlns='http://www.w3.org/2000/svg' viewBox='0 0 32 32'>
   <rect x='2' y='2' width='12' height='12' fill='#D11C1C'/>
-  <g><circle cx='23' cy='9' r='5' class='Blue'/></g>
+  <g><circle cx='23' cy='9' r='4' fill='none' stroke='#1177D7' stroke-width='2'/></g>
   <rect x='3' y='19' width='26' height='10' fill='#FFB115' stroke='#727272' stroke-width='2'/>
   <rect x='0' y='0' width='5' height='5' fill='none'/>
 </svg>";
@@ -138,9 +138,13 @@ namespace SvgIconBuilder.Tests {
                 }
                 unselected.Dispose();
 
-                host.Click(new PointF(16, 18.2f));
+                // The ring's outline is its stroke, 3 to 5 units from the centre, not the hole.
+                host.Click(new PointF(27.6f, 9));
                 host.Paint().Dispose();
                 Assert.Equal(SvgElementSelectionType.Outline, host.Surface.SelectionInfo.SelectionType);
+                host.Click(new PointF(23, 9));
+                host.Paint().Dispose();
+                Assert.NotEqual(SvgElementSelectionType.Outline, host.Surface.SelectionInfo.SelectionType);
             }
         }
 
