@@ -52,7 +52,8 @@ namespace SvgIconBuilder.Utils {
 
         /// <summary>
         /// Sets the view box around the content so that, once the image is scaled to its target,
-        /// the content keeps the padding given in viewport units.
+        /// the content keeps at least the padding given in viewport units, centred where the
+        /// content is not of the target's proportions.
         /// </summary>
         public static void SetImageContentPadding(PaddingF padding, ref SvgImage image, bool isLargeIcon, ViewPortMode viewPortMode, SizeF viewportTargetSize) {
             SvgImageEditingHelper.EnsureViewBox(ref image);
@@ -66,11 +67,12 @@ namespace SvgIconBuilder.Utils {
                 (target.Height - padding.Top - padding.Bottom) / content.Height);
             if(scale <= 0 || float.IsInfinity(scale))
                 return;
-            image = SvgImageEditingHelper.SetViewBoxRect(image, RectangleF.FromLTRB(
-                content.Left - padding.Left / scale,
-                content.Top - padding.Top / scale,
-                content.Right + padding.Right / scale,
-                content.Bottom + padding.Bottom / scale));
+            // The view box has the target's proportions, the padded content centred in it.
+            float width = target.Width / scale, height = target.Height / scale;
+            image = SvgImageEditingHelper.SetViewBoxRect(image, new RectangleF(
+                (content.Left + content.Right + (padding.Right - padding.Left) / scale - width) / 2,
+                (content.Top + content.Bottom + (padding.Bottom - padding.Top) / scale - height) / 2,
+                width, height));
         }
 
         /// <summary>

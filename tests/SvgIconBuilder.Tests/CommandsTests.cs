@@ -29,6 +29,7 @@ namespace SvgIconBuilder.Tests {
   <rect x='3' y='19' width='10' height='10' fill='#FFFFFF' stroke='#727272' stroke-width='2'/>
 </svg>";
         const string LargeIcon = "<svg xmlns='http://www.w3.org/2000/svg' viewBox='0 0 64 64'><rect x='8' y='8' width='24' height='24' fill='#D11C1C'/><circle cx='44' cy='44' r='12' fill='#1177D7'/></svg>";
+        const string Chart = "<svg xmlns='http://www.w3.org/2000/svg' viewBox='0 0 32 32'><rect x='5' y='14' width='6' height='13' fill='#1177D7'/><rect x='21' y='4' width='6' height='23' fill='#727272'/></svg>";
         const string Badge = "<svg xmlns='http://www.w3.org/2000/svg' viewBox='0 0 16 16'><circle cx='8' cy='8' r='6' fill='#FFB115'/></svg>";
         readonly MainForm form = new MainForm();
         readonly SvgIconSurface surface;
@@ -222,15 +223,22 @@ namespace SvgIconBuilder.Tests {
 
         [Fact]
         public void TheMarginButtonsPadTheCenterIconAndTheCheckedOneFollowsIt() {
-            // The icon's own margins are 4 units; a non-embedded icon gets 2 when it is added.
-            Service.AddIcon(SvgTestData.Parse(SvgTestData.Icon), true);
+            // Bars of 22x23 units with their own margins of 5 across and 4 on top; a non-embedded
+            // icon gets 2 when it is added, centred across.
+            Service.AddIcon(SvgTestData.Parse(Chart), true);
             var buttons = new[] { SetIconPaddingCommandId, FitIconToViewportCommandId, SetIconOriginalPaddingCommandId }.Select(id => (CheckButton)Button(id)).ToArray();
-            Func<float> margin = () => SvgImageAdjustmentHelper.GetImageContentPadding(Service.CreateIcon()).Left;
-            Assert.Equal(2f, margin(), 1);
+            Func<float> margin = () => SvgImageAdjustmentHelper.GetImageContentPadding(Service.CreateIcon()).Top;
+            Action<float> assertCentred = top => {
+                var padding = SvgImageAdjustmentHelper.GetImageContentPadding(Service.CreateIcon());
+                Assert.Equal(top, padding.Top, 1);
+                Assert.Equal(top, padding.Bottom, 1);
+                Assert.Equal(padding.Left, padding.Right, 1);
+            };
+            assertCentred(2f);
             Assert.Equal(new[] { true, false, false }, buttons.Select(b => b.Checked));
 
             Click(FitIconToViewportCommandId);
-            Assert.Equal(0f, margin(), 1);
+            assertCentred(0f);
             Assert.Equal(new[] { false, true, false }, buttons.Select(b => b.Checked));
             Click(SetIconOriginalPaddingCommandId);
             Assert.Equal(4f, margin(), 1);
