@@ -1,10 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.Utils.Svg;
 using DevExpress.XtraBars.Navigation;
+using DevExpress.XtraBars.Ribbon;
 using SvgIconBuilder.Components;
 using SvgIconBuilder.Frames;
 using Xunit;
@@ -79,25 +82,64 @@ namespace SvgIconBuilder.Tests {
             }
         }
     
+        static void Invoke(Control control, string method, EventArgs e) {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+        }
+        /// <summary>
+        /// Points at the gallery's first item, presses and moves a few pixels, which starts the drag; the
+        /// drag follows the pointer to the screen point (the item itself when null; moved by a pixel
+        /// there, so the target sees the drag over it) and the gallery's QueryContinueDrag then says
+        /// the button is up, which drops. Gives what the program wrote meanwhile.
+        /// </summary>
+        static string DragFromGallery(SvgIconGalleryControl gallery, Point? screenPoint) {
+            var item = gallery.Gallery.Groups.SelectMany(g => g.Items.GetVisibleItems().Cast<GalleryItem>()).First();
+            var bounds = gallery.Gallery.ViewInfoCore.GetItemBounds(item);
+            var start = new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
+            var target = screenPoint ?? gallery.Client.PointToScreen(start);
+            int queries = 0;
+            QueryContinueDragEventHandler release = (s, e) => {
+                if(++queries == 1)
+                    Cursor.Position = new Point(target.X + 1, target.Y);
+                else if(queries == 2)
+                    e.Action = DragAction.Drop;
+            };
+            var output = new StringWriter();
+            TextWriter outWriter = Console.Out, errorWriter = Console.Error;
+            Console.SetOut(output);
+            Console.SetError(output);
+            gallery.QueryContinueDrag += release;
+            Cursor.Position = target;
+            Invoke(gallery.Client, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, start.X, start.Y, 0));
+            Invoke(gallery.Client, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, start.X, start.Y, 0));
+            Invoke(gallery.Client, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, start.X, start.Y, 0));
+            Invoke(gallery.Client, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, start.X + 5, start.Y + 5, 0));
+            Application.DoEvents();
+            gallery.QueryContinueDrag -= release;
+            Console.SetOut(outWriter);
+            Console.SetError(errorWriter);
+            return output.ToString();
+        }
+
         [Fact]
-        public void ADropOnTheSurfacePutsABadgeInTheQuadrantUnderThePointer() {
+        public void GalleryItemsDroppedOnTheSurfaceTakeTheirAreaAndAReleaseOverTheGalleryDropsNothing() {
             using(var form = new MainForm()) {
                 form.Show();
                 Application.DoEvents();
-                var surface = All(form).OfType<SvgIconBuilderFrame>().Single().SvgIconSurface;
-                SvgImage icon;
-                using(var stream = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(SvgTestData.Icon)))
-                    icon = SvgImage.FromStream(stream);
-                IconArea? area;
-                Assert.Null(surface.GetDragIconPreviewRect(icon, false, Point.Empty, out area));
-                surface.IconService.AddIcon(icon, true);
+                var builder = All(form).OfType<SvgIconBuilderFrame>().Single();
+                var surface = builder.SvgIconSurface;
+                surface.IconService.AddIcon(SvgTestData.Parse(SvgTestData.Icon), true);
+                var added = surface.Items.Single();
                 var viewport = surface.ViewInfo.LogicalRectToDisplayRect(surface.ViewPort);
-                var topRight = Point.Round(new PointF(viewport.Right - viewport.Width / 4, viewport.Top + viewport.Height / 4));
-                var preview = surface.GetDragIconPreviewRect(icon, false, topRight, out area);
-                Assert.Equal(IconArea.TopRight, area);
-                Assert.True(preview.Value.Contains(topRight));
-                surface.IconService.AddIcon(icon, area.Value);
+                var topRight = surface.PointToScreen(Point.Round(new PointF(viewport.Right - viewport.Width / 4, viewport.Top + viewport.Height / 4)));
+
+                // An icon replaces the Center icon; a badge takes the quadrant under the pointer.
+                Assert.DoesNotContain("Exception", DragFromGallery(builder.iconGallery, surface.PointToScreen(Point.Round(viewport.Location))));
+                Assert.NotSame(added, surface.Items.Single());
+                Assert.DoesNotContain("Exception", DragFromGallery(builder.actionIconGallery, topRight));
                 Assert.NotNull(surface.IconService.GetIconContainerByArea(IconArea.TopRight));
+                // Mono sends the pressed gallery a move on release, before the drop.
+                Assert.DoesNotContain("Exception", DragFromGallery(builder.iconGallery, null));
+                Assert.Equal(2, surface.Items.Count);
             }
         }
     }
