@@ -12,8 +12,9 @@ using Xunit;
 namespace SvgIconBuilder.Tests {
     public class SurfaceTests {
         /// <summary>
-        /// Three drawn leaves (one in a group, a ring: a stroked circle) and one that draws nothing; the drawn content spans
-        /// 2..30 on both axes, so the default 2-unit margin keeps every part where it is.
+        /// Three drawn leaves (one in a group, a ring: a stroked circle) and one that draws nothing;
+        /// the drawn content spans 2..30 on both axes, so the default 2-unit margin keeps every part
+        /// where it is.
         /// </summary>
         const string Icon = @"<svg xmlns='http://www.w3.org/2000/svg' viewBox='0 0 32 32'>
   <rect x='2' y='2' width='12' height='12' fill='#D11C1C'/>
