@@ -101,8 +101,8 @@ namespace SvgIconBuilder.Components {
                     if(paletteColorBarInfo.UseColor)
                         g.FillRectangle(backgroundBrush, imageBounds);
                     if(paletteColorBarInfo.UseImage) {
-                        var renderedImage = paletteColorBarInfo.SvgImage.Render(imageSize, null);
-                        g.DrawImageUnscaled(renderedImage, Point.Empty);
+                        using(var renderedImage = paletteColorBarInfo.SvgImage.Render(imageSize, null))
+                            g.DrawImageUnscaled(renderedImage, Point.Empty);
                     }
                     Rectangle imageBounds2 = imageBounds;
                     // Shrinks the rectangle by the DPI scale rounded to whole pixels, for example

@@ -29,7 +29,7 @@ namespace SvgIconBuilder.Components {
     public class SvgIconManagementService : IService<SvgIconSurface>, IDisposable {
         // Contains the previous scale value (previously, SVG icon was imported) ,
         // that allows to restore a user defined scale.
-        float actualOriginalScale;
+        float actualOriginalScale = 1;
 
         SvgIconSurface surface;
         SvgElementsGenerationParameters generationParametersCore;
@@ -506,6 +506,7 @@ namespace SvgIconBuilder.Components {
                 var bitmap = CreateIconBitmap(size);
                 var bitmapName = $"{iconName}_{size.Width}x{size.Height}.png";
                 bitmap.Save(Path.Combine(iconFolderPath, bitmapName), Drawing.Imaging.ImageFormat.Png);
+                bitmap.Dispose();
             }
 
             //Show completion dialog

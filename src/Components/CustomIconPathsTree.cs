@@ -374,10 +374,10 @@ namespace SvgIconBuilder.Components {
             TreeList.Update();
             TreeList.BeginUpdate();
             TransitionService.ShowWaitingIndicator(TreeList);
-            var customLoadInfos = await Task.Run(() => BreakdownFolderToSubfolders(folderPath));
             // The finally block balances both BeginUpdate calls when the result is empty or when
-            // adding fails.
+            // scanning or adding fails.
             try {
+                var customLoadInfos = await Task.Run(() => BreakdownFolderToSubfolders(folderPath));
                 if(!customLoadInfos.Any()) {
                     return;
                 }
@@ -504,9 +504,7 @@ namespace SvgIconBuilder.Components {
             }
             hottrackedNode = hitInfo.Node;
             if(hitInfo.InColumn && hitInfo.Column.VisibleIndex == 0) {
-                if(headerCheckEditViewInfo.ContentRect.Contains(e.Location)) {
-                    inColumnHeaderCheckbox = true;
-                }
+                inColumnHeaderCheckbox = headerCheckEditViewInfo.ContentRect.Contains(e.Location);
             }
             else {
                 inColumnHeaderCheckbox = false;

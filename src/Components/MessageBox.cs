@@ -275,8 +275,8 @@ namespace SvgIconBuilder.Components
 		private void ChangeButtonsEnabledValue(bool value)
 		{
 			// Cancel buttons stay enabled so the dialog can still be left while the input is
-			// invalid. The wide item is not in this list.
-			var buttonLCIItems = new[] { cancelButtonLCI, yesButtonLCI, noButtonLCI };
+			// invalid.
+			var buttonLCIItems = new[] { longButtonLCI, cancelButtonLCI, yesButtonLCI, noButtonLCI };
 
 			buttonLCIItems.Select(x => x.Control).OfType<BaseButton>()
 				.Where(b => b.DialogResult != DialogResult.Cancel).ToList().ForEach(b => b.Enabled = value);
@@ -332,6 +332,7 @@ namespace SvgIconBuilder.Components
 
 			cancelButtonLCI.ContentVisible = cancelButtonVisible;
 			noButtonLCI.ContentVisible = noButtonVisible;
+			defaultAction = yesSimpleButton.DialogResult;
 		}
 
 		private void ArrangeButtons(IList<LayoutControlItem> buttonLayoutItems, DialogResult[] actions, string[] actionCaptions, DialogResult defaultAction, DialogResult? longButtonAction)

@@ -227,9 +227,11 @@ namespace SvgIconBuilder.Components {
             if(selectionRegionType == SvgElementSelectionType.Outline) {
                 // A shape with no outline path gets no Outline region, so only its element region
                 // is painted.
-                if(outline == null) return null;
+                if(outline == null) { path.Dispose(); return null; }
                 result = new Region(outline);
             }
+            path.Dispose();
+            outline?.Dispose();
 
             // The stored region stays in unscaled element space, and only this copy is scaled to
             // zoom for hit-testing. The painter undoes the scale with 1/Scale.
@@ -241,6 +243,7 @@ namespace SvgIconBuilder.Components {
             }
             // Without a hit point, any selected shape counts as hit in every region it has.
             isSelected = Shape.IsSelected && (relativeHitPoint == null || (relativeHitPoint != null && clone.IsVisible(relativeHitPoint.Value)));
+            clone.Dispose();
             return result;
         }
         PointF TransformToRelativePoint(PointF point) {
@@ -257,6 +260,7 @@ namespace SvgIconBuilder.Components {
             Bounds = Rectangle.Empty;
             ElementStyle = null;
             OutlineStyle = null;
+            foreach(var region in Regions.Values) region.Dispose();
             Regions.Clear();
         }
     }

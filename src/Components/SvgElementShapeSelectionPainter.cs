@@ -100,6 +100,7 @@ namespace SvgIconBuilder.Components
             Stream shapeSelectionSVGStream = _Assembly.GetManifestResourceStream(shapeSelectionSVG);
             XmlDocument shapeSelectionSVGXml = new XmlDocument();
             shapeSelectionSVGXml.Load(shapeSelectionSVGStream);
+            shapeSelectionSVGStream.Dispose();
             XmlNode shapeSelectionSVGNode = (from XmlNode x in shapeSelectionSVGXml.ChildNodes where x.Name == "svg" select x)
                 .Single()
                 .ChildNodes

@@ -202,14 +202,14 @@ namespace SvgIconBuilder.Components {
             // category still exists.
             string oldSelectedCategory = SelectedCategory;
             if(--updateCounter == 0) {
-                CaptionControl.RefreshCategoryList();
+                CaptionControl?.RefreshCategoryList();
             }
             Gallery.EndUpdate();
             if(updateCounter == 0) {
-                if(GetMenuCategories().Any(x => x == oldSelectedCategory))
+                if(GetMenuCategories()?.Any(x => x == oldSelectedCategory) == true)
                     SelectedCategory = oldSelectedCategory;
 
-                CaptionControl.RefreshCategoryFilter();
+                CaptionControl?.RefreshCategoryFilter();
             }
         }
 
@@ -219,14 +219,14 @@ namespace SvgIconBuilder.Components {
         public void CancelUpdate() {
             string oldSelectedCategory = SelectedCategory;
             if(--updateCounter == 0) {
-                CaptionControl.RefreshCategoryList();
+                CaptionControl?.RefreshCategoryList();
             }
             Gallery.CancelUpdate();
             if(updateCounter == 0) {
-                if(GetMenuCategories().Any(x => x == oldSelectedCategory))
+                if(GetMenuCategories()?.Any(x => x == oldSelectedCategory) == true)
                     SelectedCategory = oldSelectedCategory;
 
-                CaptionControl.RefreshCategoryFilter();
+                CaptionControl?.RefreshCategoryFilter();
             }
         }
     }

@@ -59,7 +59,6 @@ namespace SvgIconBuilder.Components {
                 if(selectedCategoryCore == value)
                     return;
 
-                selectedCategoryCore = value;
                 OnSelectedCategoryChanged(value);
             }
         }
@@ -162,7 +161,7 @@ namespace SvgIconBuilder.Components {
             const string prefix = "custom:";
             // Strips a leading "custom:", e.g. "custom:Arrows" gives "Arrows" and "Arrows" stays
             // as is.
-            return new string(name.SkipWhile((c, i) => i < prefix.Length && prefix[i] == c).ToArray());
+            return name.StartsWith(prefix) ? name.Substring(prefix.Length) : name;
         }
         void InitializeCategoryListPopupMenu() {
             RefreshCategoryList();
@@ -183,6 +182,7 @@ namespace SvgIconBuilder.Components {
         }
         void OnSelectedCategoryChanged(string value) {
             string oldCategory = SelectedCategory;
+            selectedCategoryCore = value;
             SetDisplayCategoryName(value);
             ApplyCategoryFilter(value);
             owner.RaiseSelectedCategoryChanged(oldCategory, value);

@@ -96,10 +96,14 @@ namespace SvgIconBuilder.Tests {
             WithSettings(() => {
                 using(var page = new BuilderPage()) {
                     var icons = page.Group(SvgIconKind.Icon);
+                    SelectedCategoryChangedEventArgs change = null;
+                    icons.SelectedCategoryChanged += (s, e) => change = e;
                     icons.SelectedCategory = "Weather";
                     Assert.Equal(new[] { "Cloud", "Sun" }, Captions(Shown(icons)));
                     icons.SelectedCategory = "All";
                     Assert.Equal(icons.Items.Count(), Shown(icons).Length);
+                    // The change names the category that was left and the one chosen.
+                    Assert.Equal(new[] { "Weather", "All" }, new[] { change.OldValue, change.Value });
                 }
             });
         }
