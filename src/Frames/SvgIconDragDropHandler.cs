@@ -95,8 +95,13 @@ namespace SvgIconBuilder.Frames {
             Point pointOnShapes = Surface.PointToClient(AdornerPointToScreen(ea.Location));
             IconArea? iconHitAreaOld = iconHitArea;
             var actualIconPreviewBounds = Surface.GetDragIconPreviewRect(image, isSmall, pointOnShapes, out iconHitArea);
-            // No preview rectangle means no valid target, so the plain thumbnail is shown instead.
+            // No preview rectangle means no valid target, so the container hidden on a previous pass
+            // is shown again and the plain thumbnail is shown instead.
             if(!actualIconPreviewBounds.HasValue) {
+                if(hitContainer != null) {
+                    hitContainer.Controller.IsVisible = true;
+                    Surface.Invalidate();
+                }
                 DrawIconThumbnail(ea, GetIconFromEventArgs(ea));
                 return;
             }
@@ -215,6 +220,7 @@ namespace SvgIconBuilder.Frames {
                            size.Height,
                            GraphicsUnit.Pixel,
                            imageAttributes);
+                imageAttributes.Dispose();
             }
         }
     }

@@ -89,18 +89,23 @@ namespace SvgIconBuilder.Tests {
         /// Points at the gallery's first item, presses and moves a few pixels, which starts the drag; the
         /// drag follows the pointer to the screen point (the item itself when null; moved by a pixel
         /// there, so the target sees the drag over it) and the gallery's QueryContinueDrag then says
-        /// the button is up, which drops. Gives what the program wrote meanwhile.
+        /// the button is up, which drops. With a release client the pointer moves on to the release
+        /// point on it instead, and drops once that client has seen the drag there. Gives what the
+        /// program wrote meanwhile.
         /// </summary>
-        static string DragFromGallery(SvgIconGalleryControl gallery, Point? screenPoint) {
+        static string DragFromGallery(SvgIconGalleryControl gallery, Point? screenPoint, Control releaseClient = null, Point releasePoint = default(Point)) {
             var item = gallery.Gallery.Groups.SelectMany(g => g.Items.GetVisibleItems().Cast<GalleryItem>()).First();
             var bounds = gallery.Gallery.ViewInfoCore.GetItemBounds(item);
             var start = new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
             var target = screenPoint ?? gallery.Client.PointToScreen(start);
-            int queries = 0;
+            int queries = 0, dropAt = releaseClient == null ? 2 : 0;
+            DragEventHandler over = (s, e) => { if(queries >= 2 && dropAt == 0) dropAt = queries + 1; };
             QueryContinueDragEventHandler release = (s, e) => {
                 if(++queries == 1)
                     Cursor.Position = new Point(target.X + 1, target.Y);
-                else if(queries == 2)
+                else if(queries == 2 && releaseClient != null)
+                    Cursor.Position = releaseClient.PointToScreen(releasePoint);
+                else if(queries == dropAt)
                     e.Action = DragAction.Drop;
             };
             var output = new StringWriter();
@@ -108,6 +113,8 @@ namespace SvgIconBuilder.Tests {
             Console.SetOut(output);
             Console.SetError(output);
             gallery.QueryContinueDrag += release;
+            if(releaseClient != null)
+                releaseClient.DragOver += over;
             Cursor.Position = target;
             Invoke(gallery.Client, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, start.X, start.Y, 0));
             Invoke(gallery.Client, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, start.X, start.Y, 0));
@@ -115,6 +122,8 @@ namespace SvgIconBuilder.Tests {
             Invoke(gallery.Client, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, start.X + 5, start.Y + 5, 0));
             Application.DoEvents();
             gallery.QueryContinueDrag -= release;
+            if(releaseClient != null)
+                releaseClient.DragOver -= over;
             Console.SetOut(outWriter);
             Console.SetError(errorWriter);
             return output.ToString();
@@ -140,6 +149,12 @@ namespace SvgIconBuilder.Tests {
                 // Mono sends the pressed gallery a move on release, before the drop.
                 Assert.DoesNotContain("Exception", DragFromGallery(builder.iconGallery, null));
                 Assert.Equal(2, surface.Items.Count);
+                // A badge dragged over the one at TopRight, which hides it, and released on the surface
+                // beside the viewport, adds nothing and shows the hidden badge again.
+                var badge = surface.IconService.GetIconContainerByArea(IconArea.TopRight);
+                Assert.DoesNotContain("Exception", DragFromGallery(builder.actionIconGallery, topRight, surface, new Point(2, 2)));
+                Assert.Equal(2, surface.Items.Count);
+                Assert.True(badge.Controller.IsVisible);
             }
         }
     }
