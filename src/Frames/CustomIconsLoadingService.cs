@@ -20,11 +20,11 @@ namespace SvgIconBuilder.Frames {
         List<LoadedCustomIconPath> loadedPathsCore;
         List<string> allPathsCore;
         /// <summary>
-        /// Strips the prefix only where it matches character by character from the start, for
-        /// example "custom:Arrows" gives "Arrows", while "Arrows" and "cust" come back unchanged.
+        /// Strips the prefix only where the whole prefix starts the value, for example
+        /// "custom:Arrows" gives "Arrows", while "Arrows" and "cust" come back unchanged.
         /// </summary>
         public static string RemoveAliasPrefix(string value) {
-            return new string(value.SkipWhile((c, i) => i < AliasPrefix.Length && AliasPrefix[i] == c).ToArray());
+            return value.StartsWith(AliasPrefix, StringComparison.Ordinal) ? value.Substring(AliasPrefix.Length) : value;
         }
 
         public CustomIconsFolderLoadInfo(CustomIconsFolder folderInfo) {
@@ -487,9 +487,9 @@ namespace SvgIconBuilder.Frames {
             if(iconLoadInfos == null) {
                 iconLoadInfos = GetFoldersLoadInfosFromSettings(group.IconsKind);
             }
-            // Settings can return no folder list; this exits without the matching EndLoad, so the
-            // load counter stays raised and LoadInProcess stays true.
+            // Settings can return no folder list; the load then ends here.
             if(iconLoadInfos == null) {
+                EndLoad(group.IconsKind);
                 return;
             }
             // The tracked list holds each load info only once, so reloading a folder that is
