@@ -21,6 +21,8 @@ namespace SvgIconBuilder {
 
         #region Methods
         public void Dispose() {
+            foreach(var dlg in registredDialogs.Values)
+                (dlg as IDisposable)?.Dispose();
             provider = null;
         }
         /// <summary>
