@@ -193,9 +193,9 @@ namespace SvgIconBuilder.Utils {
                     var tmpContentPadding = container.OriginalContentPadding;
                     if(tmpContentPadding != null) {
                         var value = tmpContentPadding.Value;
-                        // The padding sides rotate together with the content. The old Bottom, Top,
-                        // Left and Right go into the PaddingF arguments in that order.
-                        tmpContentPadding = new PaddingF(value.Bottom, value.Top, value.Left, value.Right);
+                        // The padding sides turn left together with the content: the old Top, Bottom,
+                        // Right and Left become the new Left, Right, Top and Bottom.
+                        tmpContentPadding = new PaddingF(value.Top, value.Bottom, value.Right, value.Left);
                     }
                     transaction.SetProperty(container, c => c.OriginalContentPadding, tmpContentPadding);
 
@@ -218,10 +218,10 @@ namespace SvgIconBuilder.Utils {
                 }
 
                 ForEach<DiagramShape>(item, (s) => {
-                    // This step writes Angle directly rather than going through the transaction.
-                    // An angle that is 90 or outside the table has no successor there, so
+                    // The new angle is queued on the transaction, so undo restores the old one. An
+                    // angle that is 90 or outside the table has no successor there, so
                     // FirstOrDefault returns 0.
-                    s.Angle = rotateAngles.Where((_, i) => i > 0 && rotateAngles[i - 1] == s.Angle).FirstOrDefault();
+                    transaction.SetProperty(s, x => x.Angle, rotateAngles.Where((_, i) => i > 0 && rotateAngles[i - 1] == s.Angle).FirstOrDefault());
                 });
             });
         }
