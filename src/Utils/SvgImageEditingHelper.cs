@@ -130,7 +130,7 @@ namespace SvgIconBuilder.Utils {
                     if(key != null) {
                         var unit = ht[key] as SvgUnit;
 
-                        if(unit.UnitType != SvgUnitType.Pixel ||
+                        if(unit.UnitType != SvgUnitType.Pixel &&
                             unit.UnitType != SvgUnitType.User) hasInappropriateSizeUnits = true;
 
                         ht.Remove(key);

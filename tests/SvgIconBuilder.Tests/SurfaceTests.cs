@@ -100,6 +100,10 @@ namespace SvgIconBuilder.Tests {
                 var areas = host.Surface.Items.Cast<SvgElementContainer>().Select(x => x.Area).ToArray();
                 Assert.Equal(new[] { IconArea.Center, IconArea.BottomRight, IconArea.BottomLeft, IconArea.TopLeft, IconArea.TopRight }, areas);
                 AssertClose(new RectangleF(16, 16, 16, 16), host.Surface.Items[1].Bounds);
+                // A badge 32 pixels wide with a 16-unit view box keeps its circle at 2..14 in its quarter.
+                host.Service.AddIcon(SvgTestData.Parse(Badge.Replace("viewBox", "width='32' height='32' viewBox")), false);
+                AssertClose(new RectangleF(2, 2, 12, 12), ((SvgElementContainer)host.Surface.Items[1]).Items.Single().Bounds);
+                host.PressKeys(Keys.Control | Keys.Z);
 
                 var replaced = host.Surface.Items[1];
                 host.Service.AddIcon(SvgTestData.Parse(Badge), false);
