@@ -366,13 +366,13 @@ namespace SvgIconBuilder.Utils {
                 return new RectangleF(offset.X + Shape.Bounds.X, offset.Y + Shape.Bounds.Y, Shape.Size.Width, Shape.Size.Height);
             }
             public RectangleF CalcRotatedBounds() {
-                // Only two opposite corners are rotated. This gives an approximation that is not
-                // the full rotated envelope.
+                // All four corners are rotated, so the result is the full rotated envelope.
                 if (Shape.Angle == 0f) return Bounds;
                 Matrix m = new Matrix();
                 m.RotateAt(Shape.Angle, new PointF(Bounds.X + Bounds.Width / 2, Bounds.Y + Bounds.Height / 2));
-                PointF[] pts = { Bounds.Location, new PointF(Bounds.Right, Bounds.Bottom) };
+                PointF[] pts = { Bounds.Location, new PointF(Bounds.Right, Bounds.Top), new PointF(Bounds.Right, Bounds.Bottom), new PointF(Bounds.Left, Bounds.Bottom) };
                 m.TransformPoints(pts);
+                m.Dispose();
                 PointF location = new PointF(pts.Select(p => p.X).Min(), pts.Select(p => p.Y).Min());
                 SizeF size = new SizeF(pts.Select(p => p.X).Max() - location.X, pts.Select(p => p.Y).Max() - location.Y);
                 return new RectangleF(location, size);
