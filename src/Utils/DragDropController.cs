@@ -18,7 +18,7 @@ namespace SvgIconBuilder.Utils {
         }
         public void Dispose() {
             foreach(var item in ClientInfos.ToArray()) {
-                ClientInfos.Remove(item);
+                RemoveClient(item.Key);
             }
             View.Dispose();
         }
@@ -243,12 +243,12 @@ namespace SvgIconBuilder.Utils {
             SetActualSourceClientInfo(source);
             DragBeginEventArgs args = CreateDragBeginEventArgs(location);
             RaiseBeginDragging(args);
-            // A handler must set Data in DragBegin; with none, no drag starts and the source is
-            // cleared. DoDragDrop blocks until the drop ends.
+            // A handler must set Data in DragBegin; with none, no drag starts. DoDragDrop blocks
+            // until the drag ends, dropped or not, and the source is cleared either way.
             if(args.Data != null) {
                 actualClient.DoDragDrop(args.Data, DragDropEffects.All);
             }
-            else SetActualSourceClientInfo(null);
+            SetActualSourceClientInfo(null);
 		}
 	}
 	/// <summary>

@@ -140,6 +140,17 @@ namespace SvgIconBuilder.Tests {
                 // Mono sends the pressed gallery a move on release, before the drop.
                 Assert.DoesNotContain("Exception", DragFromGallery(builder.iconGallery, null));
                 Assert.Equal(2, surface.Items.Count);
+
+                // A drag called off with Escape (Mono still sends its drop, to no target) leaves
+                // no source behind for a drag from another program.
+                QueryContinueDragEventHandler escape = (s, e) => e.Action = DragAction.Cancel;
+                builder.iconGallery.QueryContinueDrag += escape;
+                DragFromGallery(builder.iconGallery, topRight);
+                builder.iconGallery.QueryContinueDrag -= escape;
+                var text = new DragEventArgs(new DataObject("text"), 0, topRight.X, topRight.Y, DragDropEffects.All, DragDropEffects.None);
+                Invoke(surface, "OnDragEnter", text);
+                Invoke(surface, "OnDragOver", text);
+                Assert.Equal(DragDropEffects.None, text.Effect);
             }
         }
     }
