@@ -15,6 +15,8 @@ namespace SvgIconBuilder.Utils {
 			Size = size;
 		}
 		public void Dispose() {
+			// Disposal copies nothing into a new buffer.
+			modifyModeCore = ModifyMode.Clear;
 			Buffer = null;			
 		}
 		Bitmap Buffer {
