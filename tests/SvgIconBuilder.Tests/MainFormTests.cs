@@ -88,24 +88,28 @@ namespace SvgIconBuilder.Tests {
         /// <summary>
         /// Points at the gallery's first item, presses and moves a few pixels, which starts the drag; the
         /// drag follows the pointer to the screen point (the item itself when null; moved by a pixel
-        /// there, so the target sees the drag over it) and the gallery's QueryContinueDrag then says
-        /// the button is up, which drops. With a release client the pointer moves on to the release
-        /// point on it instead, and drops once that client has seen the drag there. Gives what the
-        /// program wrote meanwhile.
+        /// there, so the target sees the drag over it) and, with a release point, on to that point on
+        /// the client. The gallery's QueryContinueDrag then says the button is up, which drops: on the
+        /// second query without a client, else once the client has seen the drag at the last point (a
+        /// status left from an earlier drag may answer first), and then waits for the client's drop.
+        /// Gives what the program wrote meanwhile.
         /// </summary>
-        static string DragFromGallery(SvgIconGalleryControl gallery, Point? screenPoint, Control releaseClient = null, Point releasePoint = default(Point)) {
+        static string DragFromGallery(SvgIconGalleryControl gallery, Point? screenPoint, Control client = null, Point? releasePoint = null) {
             var item = gallery.Gallery.Groups.SelectMany(g => g.Items.GetVisibleItems().Cast<GalleryItem>()).First();
             var bounds = gallery.Gallery.ViewInfoCore.GetItemBounds(item);
             var start = new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
             var target = screenPoint ?? gallery.Client.PointToScreen(start);
-            int queries = 0, dropAt = releaseClient == null ? 2 : 0;
-            DragEventHandler over = (s, e) => { if(queries >= 2 && dropAt == 0) dropAt = queries + 1; };
+            var last = releasePoint.HasValue ? client.PointToScreen(releasePoint.Value) : new Point(target.X + 1, target.Y);
+            int queries = 0, dropAt = client == null ? 2 : 0;
+            bool dropped = client == null;
+            DragEventHandler over = (s, e) => { if(dropAt == 0 && e.X == last.X && e.Y == last.Y) dropAt = queries + 1; };
+            DragEventHandler drop = (s, e) => dropped = true;
             QueryContinueDragEventHandler release = (s, e) => {
                 if(++queries == 1)
                     Cursor.Position = new Point(target.X + 1, target.Y);
-                else if(queries == 2 && releaseClient != null)
-                    Cursor.Position = releaseClient.PointToScreen(releasePoint);
-                else if(queries == dropAt)
+                else if(queries == 2 && releasePoint.HasValue)
+                    Cursor.Position = last;
+                else if(queries == dropAt || queries == 100)
                     e.Action = DragAction.Drop;
             };
             var output = new StringWriter();
@@ -113,17 +117,23 @@ namespace SvgIconBuilder.Tests {
             Console.SetOut(output);
             Console.SetError(output);
             gallery.QueryContinueDrag += release;
-            if(releaseClient != null)
-                releaseClient.DragOver += over;
+            if(client != null) {
+                client.DragOver += over;
+                client.DragDrop += drop;
+            }
             Cursor.Position = target;
             Invoke(gallery.Client, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, start.X, start.Y, 0));
             Invoke(gallery.Client, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, start.X, start.Y, 0));
             Invoke(gallery.Client, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, start.X, start.Y, 0));
             Invoke(gallery.Client, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, start.X + 5, start.Y + 5, 0));
-            Application.DoEvents();
+            // The drop reaches the client as a message of its own, which may come after the drag has ended.
+            var until = DateTime.Now.AddSeconds(5);
+            do Application.DoEvents(); while(!dropped && DateTime.Now < until);
             gallery.QueryContinueDrag -= release;
-            if(releaseClient != null)
-                releaseClient.DragOver -= over;
+            if(client != null) {
+                client.DragOver -= over;
+                client.DragDrop -= drop;
+            }
             Console.SetOut(outWriter);
             Console.SetError(errorWriter);
             return output.ToString();
@@ -142,9 +152,9 @@ namespace SvgIconBuilder.Tests {
                 var topRight = surface.PointToScreen(Point.Round(new PointF(viewport.Right - viewport.Width / 4, viewport.Top + viewport.Height / 4)));
 
                 // An icon replaces the Center icon; a badge takes the quadrant under the pointer.
-                Assert.DoesNotContain("Exception", DragFromGallery(builder.iconGallery, surface.PointToScreen(Point.Round(viewport.Location))));
+                Assert.DoesNotContain("Exception", DragFromGallery(builder.iconGallery, surface.PointToScreen(Point.Round(viewport.Location)), surface));
                 Assert.NotSame(added, surface.Items.Single());
-                Assert.DoesNotContain("Exception", DragFromGallery(builder.actionIconGallery, topRight));
+                Assert.DoesNotContain("Exception", DragFromGallery(builder.actionIconGallery, topRight, surface));
                 Assert.NotNull(surface.IconService.GetIconContainerByArea(IconArea.TopRight));
                 // Mono sends the pressed gallery a move on release, before the drop.
                 Assert.DoesNotContain("Exception", DragFromGallery(builder.iconGallery, null));
