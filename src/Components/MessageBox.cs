@@ -97,9 +97,9 @@ namespace SvgIconBuilder.Components
 			var defaultAction = GetButtonAction(defaultButton, buttons);
 			DialogResult? longButtonAction = longButton.HasValue ? GetButtonAction(longButton.Value, buttons) : default(DialogResult?);
 
-			using (var result = new MessageBox(messageBoxText, actions, buttonsText, defaultAction, control, longButtonAction, wrapText))
+			using (var messageBox = new MessageBox(messageBoxText, actions, buttonsText, defaultAction, control, longButtonAction, wrapText))
 			{
-				return result.ShowDialog(owner);
+				return messageBox.ShowDialog(owner);
 			}
 		}
 

@@ -352,18 +352,18 @@ namespace SvgIconBuilder.Components {
             }
             // One pixel offset applied to the viewport rectangle and to the shaded region, so both
             // shift together.
-            PointF cursorLocation = new PointF(1F, 1F);
+            PointF offset = new PointF(1F, 1F);
             RectangleF viewportDisplayRect = ViewInfo.LogicalRectToDisplayRect(ViewPort);
-            viewportDisplayRect.Offset(cursorLocation);
+            viewportDisplayRect.Offset(offset);
             // Xor against the existing clip (by default the whole control) leaves everything
             // except the viewport rectangle paintable.
             g.SetClip(viewportDisplayRect, CombineMode.Xor);
             using(Brush br = new SolidBrush(Color.FromArgb(150, 213, 213, 213))) {
                 // Draws over the whole control apart from the viewport; the Xor clip set above
                 // turns the fill into a translucent frame around the icon area. The rectangle
-                // starts at cursorLocation.X on both axes; the offset is 1 in X and Y, so both
+                // starts at offset.X on both axes; the offset is 1 in X and Y, so both
                 // start at 1.
-                g.FillRectangle(br, new RectangleF(cursorLocation.X, cursorLocation.X, Width - cursorLocation.X, Height - cursorLocation.Y));
+                g.FillRectangle(br, new RectangleF(offset.X, offset.X, Width - offset.X, Height - offset.Y));
             }
         }
         void DrawCustomSvgElementShapeSelection(Graphics g, SvgElementShape elementShape) {

@@ -79,13 +79,13 @@ namespace SvgIconBuilder.Frames {
 
             var galleryItem = GetIconFromEventArgs(ea);
             SvgImage image = galleryItem.ImageOptions.SvgImage;
-            // Items from iconGallery are treated as small icons and resize the viewport to the
+            // Items from iconGallery are treated as large icons and resize the viewport to the
             // image size or to the existing center icon.
-            var isSmall = ea.Source == owner.iconGallery;
-            Surface.IconService.AdjustIconImageToViewport(ref image, isSmall);
+            var isLargeIcon = ea.Source == owner.iconGallery;
+            Surface.IconService.AdjustIconImageToViewport(ref image, isLargeIcon);
             var iconContainer = Surface.IconService.GetIconContainerByArea(IconArea.Center);
-            if(isSmall || iconContainer != null) {
-                var viewPortBounds = CalcViewPortBounds(image, isSmall, iconContainer);
+            if(isLargeIcon || iconContainer != null) {
+                var viewPortBounds = CalcViewPortBounds(image, isLargeIcon, iconContainer);
                 Surface.ViewPort = viewPortBounds;
                 Surface.FitToRect(Surface.ViewPort);
             }
@@ -94,7 +94,7 @@ namespace SvgIconBuilder.Frames {
             // and then into surface client coordinates.
             Point pointOnShapes = Surface.PointToClient(AdornerPointToScreen(ea.Location));
             IconArea? iconHitAreaOld = iconHitArea;
-            var actualIconPreviewBounds = Surface.GetDragIconPreviewRect(image, isSmall, pointOnShapes, out iconHitArea);
+            var actualIconPreviewBounds = Surface.GetDragIconPreviewRect(image, isLargeIcon, pointOnShapes, out iconHitArea);
             // No preview rectangle means no valid target, so the container hidden on a previous pass
             // is shown again and the plain thumbnail is shown instead.
             if(!actualIconPreviewBounds.HasValue) {

@@ -143,9 +143,9 @@ namespace SvgIconBuilder.Utils {
                 }
             }
             if (xs.Count > 0 && ys.Count > 0) {
-                float xyCoordinate = xs.Min();
+                float xMin = xs.Min();
                 float yMin = ys.Min();
-                return new RectangleF(xyCoordinate, yMin, xs.Max() - xyCoordinate, ys.Max() - yMin);
+                return new RectangleF(xMin, yMin, xs.Max() - xMin, ys.Max() - yMin);
             }
             return RectangleF.Empty;
         }
@@ -179,15 +179,15 @@ namespace SvgIconBuilder.Utils {
                 // parent keeps its identity in the fresh copy.
                 target = newStaticElementsNode.Find(target.Tag);
                 target.Items.Add(current.DeepCopy());
-                var image_0 = newStaticElementsNode.BuildImage();
-                var bounds_0 = GetImageContentBounds(image_0);
+                var image = newStaticElementsNode.BuildImage();
+                var bounds = GetImageContentBounds(image);
                 // A leaf that renders nothing produces no shape, and no empty entry is added to
                 // the list.
-                if (bounds_0.IsEmpty) {
+                if (bounds.IsEmpty) {
                     return svgElementImageInfos;
                 }
-                image_0 = SvgImageEditingHelper.AdjustViewBoxToRect(image_0, bounds_0);
-                SvgElementImageInfo svgElementImageInfo = new SvgElementImageInfo { Image = image_0, Bounds = bounds_0 };
+                image = SvgImageEditingHelper.AdjustViewBoxToRect(image, bounds);
+                SvgElementImageInfo svgElementImageInfo = new SvgElementImageInfo { Image = image, Bounds = bounds };
                 svgElementImageInfos.Add(svgElementImageInfo);
                 return svgElementImageInfos;
             }
