@@ -169,8 +169,7 @@ namespace SvgIconBuilder.Utils {
                         if(tmpContentPadding != null) {
                             var value = tmpContentPadding.Value;
                             // Left and right padding swap places so the content margins follow the
-                            // mirrored layout. The argument order of PaddingF is taken from the
-                            // code as written.
+                            // mirrored layout.
                             tmpContentPadding = new PaddingF(value.Right, value.Left, value.Top, value.Bottom);
                         }
                         transaction.SetProperty(container, s => s.OriginalContentPadding, tmpContentPadding);

@@ -15,7 +15,7 @@ using SvgIconBuilder.Utils;
 using Xunit;
 
 namespace SvgIconBuilder.Tests {
-    /// <summary>J19: the icon pack export dialog and the custom icons cache it writes.</summary>
+    /// <summary>The icon pack export dialog and the custom icons cache it writes.</summary>
     public class ExportTests : IDisposable {
         /// <summary>A red square at 4..28 of a 32-unit view box: a source padding of 4.</summary>
         const string Square = "<svg xmlns='http://www.w3.org/2000/svg' viewBox='0 0 32 32'><rect x='4' y='4' width='24' height='24' fill='#FF0000'/></svg>";

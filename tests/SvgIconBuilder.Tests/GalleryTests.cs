@@ -12,7 +12,7 @@ using SvgIconBuilder.Properties;
 using Xunit;
 
 namespace SvgIconBuilder.Tests {
-    /// <summary>J4: the builder page's icon galleries, their categories, search and custom folders.</summary>
+    /// <summary>The builder page's icon galleries, their categories, search and custom folders.</summary>
     public class GalleryTests {
         static readonly string[] IconCategories = { "Business", "Electronics", "Misc", "Security", "Shopping", "Travel", "Weather" };
 

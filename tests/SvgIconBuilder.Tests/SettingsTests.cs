@@ -19,7 +19,7 @@ using Xunit;
 using MessageBox = SvgIconBuilder.Components.MessageBox;
 
 namespace SvgIconBuilder.Tests {
-    /// <summary>J18: the settings page, its custom icon folders, the galleries and the stored settings.</summary>
+    /// <summary>The settings page, its custom icon folders, the galleries and the stored settings.</summary>
     public class SettingsTests : IDisposable {
         const string Svg = "<svg xmlns='http://www.w3.org/2000/svg' viewBox='0 0 32 32'><rect x='4' y='4' width='24' height='24' class='Blue' fill='#1177D7'/></svg>";
         readonly string root = Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N"), "Pack");
