@@ -75,7 +75,7 @@ namespace SvgIconBuilder.Components {
             HitPoint = hitPoint;
             Clear();
             foreach(var item in ElementContainer.Items.OfType<SvgElementShape>()) {
-                var elementInfo = (new SvgElementShapeSelectionInfo(item));
+                var elementInfo = new SvgElementShapeSelectionInfo(item);
                 // When the click repeats the previous one, the selected shape keeps its old fill
                 // or outline choice instead of being hit-tested again.
                 if(restoreSelection && item == oldSelectedItem) targetSelectionType = oldSelectionType;

@@ -41,8 +41,8 @@ namespace SvgIconBuilder.Components {
         }
 
         public event ButtonPressedEventHandler ButtonClick {
-            add { ((ButtonEdit)searchControl1).ButtonClick += value; }
-            remove { ((ButtonEdit)searchControl1).ButtonClick -= value; }
+            add { searchControl1.ButtonClick += value; }
+            remove { searchControl1.ButtonClick -= value; }
         }
 
         [Browsable(false),
@@ -251,8 +251,7 @@ namespace SvgIconBuilder.Components {
                 if (i < categories.Length - 1)
                     sb.Append(" || ");
             }
-            var criteriaOp = DevExpress.Data.Filtering.CriteriaOperator.Parse(sb.ToString(), categories);
-            return criteriaOp;
+            return DevExpress.Data.Filtering.CriteriaOperator.Parse(sb.ToString(), categories);
         }
 
         protected override void Dispose(bool disposing) {

@@ -186,8 +186,7 @@ namespace SvgIconBuilder.Components {
                         if(double.IsInfinity(scale))
                             return geometry;
                         var scaleSize = new System.Windows.Size(scale, scale);
-                        var shape = geometry.Scale(scaleSize);
-                        return shape;
+                        return geometry.Scale(scaleSize);
                     });
 
                       return DevExpress.Diagram.Core.BasicShapes.Rectangle.Update(null, null, () => { return geometry.GetBounds().Size; }, shapeGetter);
@@ -250,7 +249,7 @@ namespace SvgIconBuilder.Components {
                     // Every generated element shape is registered in the toolbox, not only the
                     // container as a whole.
                     RegisterSvgElementShape(shape.Shape);   //должен быть для всех, а не только для целиком
-                    (container.Items as System.Collections.ObjectModel.Collection<DiagramItem>).Add(shape);
+                    container.Items.Add(shape);
                 }
                 // An existing container in the same area is replaced at its index in one
                 // transaction, keeping the z-order and making the swap a single undo step.

@@ -44,7 +44,7 @@ namespace SvgIconBuilder.Components {
             SelectionPainter = CreateSvgElementSelectionPainter();
             SelectionInfo = CreateSvgElementContainerSelectionInfo();
             OptionsView.ShowGrid = false;
-            OptionsView.MeasureUnit = (MeasureUnit)CreateMeasureUnit();
+            OptionsView.MeasureUnit = CreateMeasureUnit();
             CustomDrawItem += OnCustomDrawItem;
             CustomDrawBackground += OnCustomDrawBackground;
             CustomHitTest += OnCustomHitTest;
@@ -172,7 +172,7 @@ namespace SvgIconBuilder.Components {
             // A large icon always targets the Center area. A small icon needs a center container
             // to exist first; then it is placed by the quadrant under the cursor, and gets no area
             // outside the viewport.
-            hitArea = isLargeIcon ? (IconArea?)IconArea.Center : ((containerCenter == null) ? (IconArea?)null : DoSmallIconDragHitTest(location));
+            hitArea = isLargeIcon ? IconArea.Center : ((containerCenter == null) ? null : DoSmallIconDragHitTest(location));
             if(!hitArea.HasValue) {
                 return null;
             }
@@ -204,7 +204,7 @@ namespace SvgIconBuilder.Components {
         }
         public void UnregisterDiagramCommands(IEnumerable<DiagramCommandBase> commands) {
             foreach(var command in commands) {
-                ((DiagramCommandsBase)base.Commands).RegisterHandlers(x => {
+                base.Commands.RegisterHandlers(x => {
                     // The replacement handler does nothing and always reports that it cannot
                     // execute, which also disables the matching UI and shortcuts.
                     x.RegisterHandlerCore(command, (param, diagram, getArgs, baseHandler) => {

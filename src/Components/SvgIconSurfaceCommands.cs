@@ -388,7 +388,7 @@ namespace SvgIconBuilder.Components {
 		/// </summary>
 		internal static bool CanExecuteSetContentPaddingCommand(SvgIconSurface svgIconSurface) {
 			var first = GetSelectedItems(svgIconSurface).FirstOrDefault();
-            var container = first is SvgElementShape ? (first as SvgElementShape).ParentItem : first;
+            var container = first is SvgElementShape ? first.ParentItem : first;
 			SvgElementContainer svgElementContainer = container as SvgElementContainer;
 			return svgElementContainer != null && svgElementContainer.Area == IconArea.Center;
 		}

@@ -28,7 +28,7 @@ namespace SvgIconBuilder.Components {
         /// chosen mode.
         /// </summary>
         void OnSnapToGridModeChanged(SnapToGridMode oldValue) {
-            Diagram.OptionsView.MeasureUnit = (MeasureUnit)
+            Diagram.OptionsView.MeasureUnit =
                 (SnapToGridMode == SnapToGridMode.SnapToMajorCell ? SvgIconSurfaceMeasureUnit.UnitForSnapToGridMajorCell : SvgIconSurfaceMeasureUnit.UnitForSnapToGridCell);
         }
 

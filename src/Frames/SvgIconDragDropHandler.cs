@@ -85,8 +85,7 @@ namespace SvgIconBuilder.Frames {
             Surface.IconService.AdjustIconImageToViewport(ref image, isLargeIcon);
             var iconContainer = Surface.IconService.GetIconContainerByArea(IconArea.Center);
             if(isLargeIcon || iconContainer != null) {
-                var viewPortBounds = CalcViewPortBounds(image, isLargeIcon, iconContainer);
-                Surface.ViewPort = viewPortBounds;
+                Surface.ViewPort = CalcViewPortBounds(image, isLargeIcon, iconContainer);
                 Surface.FitToRect(Surface.ViewPort);
             }
 

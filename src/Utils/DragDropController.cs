@@ -217,7 +217,7 @@ namespace SvgIconBuilder.Utils {
             RaiseDragLeave(CreateDragLeaveEventArgs());
             // The view is reset only when the root form lost activation or the cursor left the
             // view's bounds, so moving between child controls keeps the preview.
-            if(ClientRoot is Form && Form.ActiveForm != (ClientRoot as Form) || !View.Bounds.Contains(Cursor.Position)) View.Reset();
+            if(ClientRoot is Form && Form.ActiveForm != ClientRoot || !View.Bounds.Contains(Cursor.Position)) View.Reset();
 		}
 		void OnQueryContinueDrag(object sender, System.Windows.Forms.QueryContinueDragEventArgs e) {
             RaiseQueryContinueDrag(CreateQueryContinueDragEventArgs(e));

@@ -16,9 +16,7 @@ namespace SvgIconBuilder.Utils {
             // the same place; for Width 32 a point at x = 4 moves to 28.
             var matrix = new Matrix(-1, 0, 0, 1, image.Width, 0); // flip horizontally
 
-            image = image.SetTransform(matrix);
-
-            return image;
+            return image.SetTransform(matrix);
         }
         public static SvgImage Resize(SvgImage image, SizeF targetSize) {
             var originalSize = new System.Windows.Size(image.Width, image.Height).ToWinSize();
@@ -458,7 +456,7 @@ namespace SvgIconBuilder.Utils {
         /// <param name="root"></param>
         /// <param name="modifier"></param>
         internal static void ForEachElement(SvgElement root, Func<SvgElement, SvgElement> modifier) {
-            (root) = modifier(root);
+            root = modifier(root);
 
             // Children are copied into a list and visited in reverse, so replacements made during
             // the walk do not disturb the iteration or the indices of siblings not yet visited.

@@ -220,8 +220,7 @@ namespace SvgIconBuilder.Utils {
         }
         static RectangleF GetImageContentBounds(SvgImage image) {
             SvgBitmap bitmap = new SvgBitmap(image);
-            RectangleF contentBounds = bitmap.GetBounds(true);
-            return contentBounds;
+            return bitmap.GetBounds(true);
         }
         static void BuildSvgElementImageStaticHierarchy(SvgElementNode target, SvgElementNode current, out List<object> elementToSkipTags) {
             elementToSkipTags = new List<object>();
@@ -414,8 +413,7 @@ namespace SvgIconBuilder.Utils {
             public SvgElement Element { get; internal set; }
             public object Tag { get; set; }
             public bool Is<T>() where T : SvgElement {
-                bool res = Element is T;
-                return res;
+                return Element is T;
             }
             public void ForeEachItem(Action<SvgElementNode> action) {
                 action(this);

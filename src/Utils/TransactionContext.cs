@@ -68,9 +68,8 @@ namespace SvgIconBuilder.Utils {
 
             // The item is captured at queue time, and the descriptor is looked up when the queued
             // action runs.
-            var currentItem = item;
             Execute(t => {
-                DiagramPropertyActions.SetItemProperty(t, currentItem, value, GetDescriptor(item, propertyGetter));
+                DiagramPropertyActions.SetItemProperty(t, item, value, GetDescriptor(item, propertyGetter));
             });
         }
 
